@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace RALRARIX.GdbFeature
+{
+    public interface IGdbDomainsContainer
+    {
+        List<GdbCodedValDomain> CodedValueDomains { get; set; }
+    }
+}

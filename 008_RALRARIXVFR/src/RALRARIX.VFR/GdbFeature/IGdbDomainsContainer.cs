@@ -1,0 +1,13 @@
+using RALRARIX.VFR.GdbFeature.GdbDomains;
+using System.Collections.Generic;
+
+namespace RALRARIX.VFR.GdbFeature
+{
+    /// <summary>
+    /// Rozhraní pro třídu, uchovávající seznam číselníků.
+    /// </summary>
+    public interface IGdbDomainsContainer
+    {
+        List<GdbCodedValDomain> CodedValueDomains { get; set; }
+    }
+}
