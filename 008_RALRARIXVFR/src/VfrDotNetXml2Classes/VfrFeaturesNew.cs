@@ -362,4 +362,158 @@ namespace RALRARIX.VFR.Xml2DotNet.VfrFeatures.VfrRelatedFeatures
         [XmlElement(Namespace = "urn:cz:isvs:ruian:schemas:CommonTypy:v1", ElementName = "RizeniId")]
         public long? RizeniId { get; set; }
     }
+
+    [RelatedFeature()]
+    [FeatureName("DetailniTEA", "TEA")]
+    [OutDataset("DetailniTEA", null, DatasetAliasName = "Detailní TEA")]
+    [XmlRoot(Namespace = "urn:cz:isvs:ruian:schemas:StavObjIntTypy:v1", ElementName = "DetailniTEA")]
+    public class DetailniTEARelFeature : BaseFeature
+    {
+        [PrimaryKey]
+        [ForeignKey(typeof(StavebniObjektFeature))]
+        [FieldInfo(new[] { "DetailniTEA" }, "LongInt", "StavebniObjekt", Alias = "Nadřazený stavební objekt")]
+        [XmlIgnore]
+        public long StavebniObjekt { get; set; }
+
+        [FieldInfo(new[] { "DetailniTEA" }, "LongInt", "Kod", Alias = "Kód detailních TEA")]
+        [XmlElement(Namespace = "urn:cz:isvs:ruian:schemas:StavObjIntTypy:v1", ElementName = "Kod")]
+        public long Kod { get; set; }
+
+        [FieldInfo(new[] { "DetailniTEA" }, "Date", "PlatiOd", Alias = "Začátek platnosti")]
+        [XmlElement(Namespace = "urn:cz:isvs:ruian:schemas:StavObjIntTypy:v1", ElementName = "PlatiOd")]
+        public DateTime? PlatiOd { get; set; }
+
+        [XmlElement(Namespace = "urn:cz:isvs:ruian:schemas:StavObjIntTypy:v1", ElementName = "Nespravny")]
+        public bool? SoiNespravny { get; set; }
+
+        [FieldInfo(new[] { "DetailniTEA" }, "String", "Nespravny", Alias = "Příznak nesprávnosti")]
+        [XmlIgnore]
+        public string Nespravny
+        {
+            get
+            {
+                if (!SoiNespravny.HasValue) { return null; }
+
+                return SoiNespravny.Value ? "1" : "0";
+            }
+        }
+
+        [FieldInfo(new[] { "DetailniTEA" }, "Double", "GlobalniIdNavrhuZmeny", Alias = "ID návrhu změny v ISÚI")]
+        [XmlElement(Namespace = "urn:cz:isvs:ruian:schemas:StavObjIntTypy:v1", ElementName = "GlobalniIdNavrhuZmeny")]
+        public long? GlobalniIdNavrhuZmeny { get; set; }
+
+        [FieldInfo(new[] { "DetailniTEA" }, "ShortInt", "DruhKonstrukceKod", Alias = "Druh svislé nosné konstrukce", DomainName = "CE_DRUH_KONSTRUKCE")]
+        [XmlElement(Namespace = "urn:cz:isvs:ruian:schemas:StavObjIntTypy:v1", ElementName = "DruhKonstrukceKod")]
+        public int? DruhKonstrukceKod { get; set; }
+
+        [FieldInfo(new[] { "DetailniTEA" }, "ShortInt", "PocetBytu", Alias = "Počet bytů u stavebního objektu s byty")]
+        [XmlElement(Namespace = "urn:cz:isvs:ruian:schemas:StavObjIntTypy:v1", ElementName = "PocetBytu")]
+        public int? PocetBytu { get; set; }
+
+        [FieldInfo(new[] { "DetailniTEA" }, "ShortInt", "PocetPodlazi", Alias = "Počet nadzemních a podzemních podlaží")]
+        [XmlElement(Namespace = "urn:cz:isvs:ruian:schemas:StavObjIntTypy:v1", ElementName = "PocetPodlazi")]
+        public int? PocetPodlazi { get; set; }
+
+        [FieldInfo(new[] { "DetailniTEA" }, "ShortInt", "PripojeniKanalizaceKod", Alias = "Připojení na kanalizační síť", DomainName = "CE_PRIPOJENI_KANAL")]
+        [XmlElement(Namespace = "urn:cz:isvs:ruian:schemas:StavObjIntTypy:v1", ElementName = "PripojeniKanalizaceKod")]
+        public int? PripojeniKanalizaceKod { get; set; }
+
+        [FieldInfo(new[] { "DetailniTEA" }, "ShortInt", "PripojeniPlynKod", Alias = "Připojení na rozvod plynu", DomainName = "CE_PRIPOJENI_PLYNU")]
+        [XmlElement(Namespace = "urn:cz:isvs:ruian:schemas:StavObjIntTypy:v1", ElementName = "PripojeniPlynKod")]
+        public int? PripojeniPlynKod { get; set; }
+
+        [FieldInfo(new[] { "DetailniTEA" }, "ShortInt", "PripojeniVodovodKod", Alias = "Připojení na vodovod", DomainName = "CE_PRIPOJENI_VODY")]
+        [XmlElement(Namespace = "urn:cz:isvs:ruian:schemas:StavObjIntTypy:v1", ElementName = "PripojeniVodovodKod")]
+        public int? PripojeniVodovodKod { get; set; }
+
+        [FieldInfo(new[] { "DetailniTEA" }, "ShortInt", "ZpusobVytapeniKod", Alias = "Způsob vytápění", DomainName = "CE_ZPUSOB_VYTAPENI")]
+        [XmlElement(Namespace = "urn:cz:isvs:ruian:schemas:StavObjIntTypy:v1", ElementName = "ZpusobVytapeniKod")]
+        public int? ZpusobVytapeniKod { get; set; }
+
+        [XmlElement(Namespace = "urn:cz:isvs:ruian:schemas:StavObjIntTypy:v1", ElementName = "AdresniMistoKod")]
+        public SoiAdresniMistoKod SoiAdresniMistoKod { get; set; }
+
+        [FieldInfo(new[] { "DetailniTEA" }, "LongInt", "AdresniMistoKod", Alias = "Kód adresního místa")]
+        [XmlIgnore]
+        public long? AdresniMistoKod
+        {
+            get
+            {
+                if (this.SoiAdresniMistoKod != null)
+                {
+                    return this.SoiAdresniMistoKod.Kod;
+                }
+
+                return null;
+            }
+        }
+
+        [FieldInfo(new[] { "DetailniTEA" }, "Double", "IdTransakce", Alias = "ID transakce v RÚIAN")]
+        [XmlElement(Namespace = "urn:cz:isvs:ruian:schemas:StavObjIntTypy:v1", ElementName = "IdTransakce")]
+        public long? IdTransakce { get; set; }
+    }
+
+    public class SoiAdresniMistoKod
+    {
+        [XmlElement(Namespace = "urn:cz:isvs:ruian:schemas:BaseTypy:v1", ElementName = "Kod")]
+        public long? Kod { get; set; }
+    }
+
+    [RelatedFeature()]
+    [FeatureName("ZpusobOchrany", "ZSO")]
+    [OutDataset("ZpusobyOchrany", null, DatasetAliasName = "Způsoby ochrany stavebního objektu")]
+    [XmlRoot(Namespace = "urn:cz:isvs:ruian:schemas:CommonTypy:v1", ElementName = "ZpusobOchrany")]
+    public class ZpusobOchranyRelFeature : BaseFeature
+    {
+        [PrimaryKey]
+        [ForeignKey(typeof(StavebniObjektFeature))]
+        [FieldInfo(new[] { "ZpusobyOchrany" }, "LongInt", "StavebniObjekt", Alias = "Nadřazený stavební objekt")]
+        [XmlIgnore]
+        public long StavebniObjekt { get; set; }
+
+        [FieldInfo(new[] { "ZpusobyOchrany" }, "ShortInt", "Kod", Alias = "Kód způsobu ochrany", DomainName = "CS_ZpusobOchrany")]
+        [XmlElement(Namespace = "urn:cz:isvs:ruian:schemas:CommonTypy:v1", ElementName = "Kod")]
+        public int? Kod { get; set; }
+
+        [FieldInfo(new[] { "ZpusobyOchrany" }, "ShortInt", "TypOchranyKod", Alias = "Kód typu ochrany", DomainName = "CS_TypOchrany")]
+        [XmlElement(Namespace = "urn:cz:isvs:ruian:schemas:CommonTypy:v1", ElementName = "TypOchranyKod")]
+        public int? TypOchranyKod { get; set; }
+
+        [FieldInfo(new[] { "ZpusobyOchrany" }, "Double", "IdTransakce", Alias = "ID transakce v RÚIAN")]
+        [XmlElement(Namespace = "urn:cz:isvs:ruian:schemas:CommonTypy:v1", ElementName = "IdTransakce")]
+        public long? IdTransakce { get; set; }
+
+        [FieldInfo(new[] { "ZpusobyOchrany" }, "Double", "RizeniId", Alias = "ID řízení v ISKN")]
+        [XmlElement(Namespace = "urn:cz:isvs:ruian:schemas:CommonTypy:v1", ElementName = "RizeniId")]
+        public long? RizeniId { get; set; }
+    }
+
+    [RelatedFeature()]
+    [FeatureName("ZpusobOchranyPozemku", "ZPA")]
+    [OutDataset("ZpusobyOchranyPozemku", null, DatasetAliasName = "Způsoby ochrany pozemku")]
+    [XmlRoot(Namespace = "urn:cz:isvs:ruian:schemas:CommonTypy:v1", ElementName = "ZpusobOchrany")]
+    public class ZpusobOchranyPozemkuRelFeature : BaseFeature
+    {
+        [PrimaryKey]
+        [ForeignKey(typeof(ParcelaFeature))]
+        [FieldInfo(new[] { "ZpusobyOchranyPozemku" }, "Double", "ParcelaId", Alias = "Nadřazená parcela")]
+        [XmlIgnore]
+        public long ParcelaId { get; set; }
+
+        [FieldInfo(new[] { "ZpusobyOchranyPozemku" }, "ShortInt", "Kod", Alias = "Kód způsobu ochrany", DomainName = "CS_ZpusobOchrany")]
+        [XmlElement(Namespace = "urn:cz:isvs:ruian:schemas:CommonTypy:v1", ElementName = "Kod")]
+        public int? Kod { get; set; }
+
+        [FieldInfo(new[] { "ZpusobyOchranyPozemku" }, "ShortInt", "TypOchranyKod", Alias = "Kód typu ochrany", DomainName = "CS_TypOchrany")]
+        [XmlElement(Namespace = "urn:cz:isvs:ruian:schemas:CommonTypy:v1", ElementName = "TypOchranyKod")]
+        public int? TypOchranyKod { get; set; }
+
+        [FieldInfo(new[] { "ZpusobyOchranyPozemku" }, "Double", "IdTransakce", Alias = "ID transakce v RÚIAN")]
+        [XmlElement(Namespace = "urn:cz:isvs:ruian:schemas:CommonTypy:v1", ElementName = "IdTransakce")]
+        public long? IdTransakce { get; set; }
+
+        [FieldInfo(new[] { "ZpusobyOchranyPozemku" }, "Double", "RizeniId", Alias = "ID řízení v ISKN")]
+        [XmlElement(Namespace = "urn:cz:isvs:ruian:schemas:CommonTypy:v1", ElementName = "RizeniId")]
+        public long? RizeniId { get; set; }
+    }
 }

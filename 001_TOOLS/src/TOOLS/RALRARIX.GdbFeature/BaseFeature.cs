@@ -1,9 +1,9 @@
-using RALRARIX.GdbFeature.Attributes;
+using RALRARIX.VFR.GdbFeature.Attributes;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace RALRARIX.GdbFeature
+namespace RALRARIX.VFR.GdbFeature
 {
     public abstract class BaseFeature : IGdbFeature
     {

@@ -15,7 +15,7 @@ namespace RALRARIX.VFR.GdbFeature
         /// <param name="idsToRestrict"></param>
         /// <param name="datasetName"></param>
         /// <returns></returns>
-        public static List<IGdbFeature> GetRelatedFeaturesForDataset(List<IGdbFeature> features, List<long> idsToRestrict, string datasetName)
+        public static List<IGdbFeature> GetRelatedFeaturesForDataset(this List<IGdbFeature> features, List<long> idsToRestrict, string datasetName)
         {
             List<IGdbFeature> relatedFeatures = new List<IGdbFeature>();
             var filteredParentFeatures = features;
@@ -33,7 +33,7 @@ namespace RALRARIX.VFR.GdbFeature
         /// </summary>
         /// <param name="vfrFeatureType"></param>
         /// <returns></returns>
-        public static List<string> GetOutDatasetNames(Type vfrFeatureType)
+        public static List<string> GetOutDatasetNames(this Type vfrFeatureType)
         {
             return vfrFeatureType.GetCustomAttributes(typeof(OutDatasetAttribute), true).Select(a => ((OutDatasetAttribute)a).DatasetName).ToList();
         }
@@ -43,7 +43,7 @@ namespace RALRARIX.VFR.GdbFeature
         /// </summary>
         /// <param name="vfrFeatureType"></param>
         /// <returns></returns>
-        public static List<string> GetRelatedDatasetNames(Type vfrFeatureType)
+        public static List<string> GetRelatedDatasetNames(this Type vfrFeatureType)
         {
             return vfrFeatureType.GetCustomAttributes(typeof(RelatedDatasetAttribute), true).Select(a => ((RelatedDatasetAttribute)a).DatasetName).ToList();
         }
@@ -110,7 +110,7 @@ namespace RALRARIX.VFR.GdbFeature
             return vfrDatasetFields;
         }
 
-        public static IList<FieldInfoAttribute> GetFields(Type featureType, string fieldType)
+        public static IList<FieldInfoAttribute> GetFields(this Type featureType, string fieldType)
         {
             IList<FieldInfoAttribute> vfrFeatureFields = new List<FieldInfoAttribute>();
             var propertyInfos = featureType.GetProperties();
@@ -131,7 +131,7 @@ namespace RALRARIX.VFR.GdbFeature
             return vfrFeatureFields;
         }
 
-        public static string GetPrimaryKeyFieldName(Type featureType)
+        public static string GetPrimaryKeyFieldName(this Type featureType)
         {
             string primaryKeyFieldName = string.Empty;
 
@@ -145,7 +145,7 @@ namespace RALRARIX.VFR.GdbFeature
             return primaryKeyFieldName;
         }
 
-        public static string GetForeignKeyFieldName(Type featureType, Type parentFeatureType)
+        public static string GetForeignKeyFieldName(this Type featureType, Type parentFeatureType)
         {
             var propertyInfos = featureType.GetProperties();
             string foreignKeyFieldName = string.Empty;
@@ -200,7 +200,7 @@ namespace RALRARIX.VFR.GdbFeature
             return false;
         }
 
-        public static string GetFeatureName(Type vfrFeatureType)
+        public static string GetFeatureName(this Type vfrFeatureType)
         {
             string featureName = string.Empty;
             var attributes = vfrFeatureType.GetCustomAttributes(typeof(FeatureNameAttribute), true).ToList();
@@ -222,7 +222,7 @@ namespace RALRARIX.VFR.GdbFeature
             return featureCode;
         }
 
-        public static bool HasRelatedFeatures(Type vfrFeatureType)
+        public static bool HasRelatedFeatures(this Type vfrFeatureType)
         {
             var relSets = GetRelatedDatasetNames(vfrFeatureType);
             if (relSets.Count > 0)

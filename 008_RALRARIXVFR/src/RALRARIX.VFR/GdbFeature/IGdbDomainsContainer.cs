@@ -1,4 +1,3 @@
-using RALRARIX.VFR.GdbFeature.GdbDomains;
 using System.Collections.Generic;
 
 namespace RALRARIX.VFR.GdbFeature

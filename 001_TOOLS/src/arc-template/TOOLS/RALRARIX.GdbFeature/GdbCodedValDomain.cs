@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace RALRARIX.GdbFeature
+namespace RALRARIX.VFR.GdbFeature
 {
     public class GdbCodedValDomain
     {
