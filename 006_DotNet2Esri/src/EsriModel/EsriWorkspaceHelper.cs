@@ -37,8 +37,8 @@ namespace RALRARIX.DotNet2Esri.Helpers
         Directory.Delete(wPath, true);
       }
 
-      return (((IWorkspaceFactory)Activator.
-          CreateInstance(Type.GetTypeFromProgID("esriDataSourcesGDB.FileGDBWorkspaceFactory"))).Create(path, wName, null, 0) as IName).Open() as IWorkspace;
+      return (((IWorkspaceFactory)new ESRI.ArcGIS.DataSourcesGDB.
+          FileGDBWorkspaceFactoryClass()).Create(path, wName, null, 0) as IName).Open() as IWorkspace;
     }
 
     ///Zalozeno na helpru z ESRI:
@@ -107,8 +107,8 @@ namespace RALRARIX.DotNet2Esri.Helpers
       
       if (!string.IsNullOrEmpty(workspaceFactoryType))
       {
-        workspace = ((IWorkspaceFactory)Activator.CreateInstance(
-             Type.GetTypeFromProgID(workspaceFactoryType))).OpenFromFile(workspaceFilePath, 0);
+        workspace = (workspaceFactoryType == "esriDataSourcesGDB.FileGDBWorkspaceFactory" ? (IWorkspaceFactory)new ESRI.ArcGIS.DataSourcesGDB.FileGDBWorkspaceFactoryClass()
+             : new ESRI.ArcGIS.DataSourcesGDB.SdeWorkspaceFactoryClass()).OpenFromFile(workspaceFilePath, 0);
 
       }
 

@@ -1,0 +1,37 @@
+// Stand-in for ArcObjects (ESRI.ArcGIS.DataSourcesFile, folder data element as a GP value): a folder path.
+using ESRI.ArcGIS.Geodatabase;
+
+namespace ESRI.ArcGIS.DataSourcesFile
+{
+    public class DEFolderClass : IGPValue, IDataElement
+    {
+        public string CatalogPath { get; set; }
+
+        public bool IsEmpty()
+        {
+            return string.IsNullOrEmpty(CatalogPath);
+        }
+
+        public string GetAsText()
+        {
+            return CatalogPath ?? "";
+        }
+
+        public void SetAsText(string text)
+        {
+            CatalogPath = text;
+        }
+    }
+
+    public class DEFolderTypeClass : IGPDataType
+    {
+        public IGPValue CreateValue(string text)
+        {
+            return new DEFolderClass { CatalogPath = text };
+        }
+    }
+
+    public class DEFolderType : DEFolderTypeClass
+    {
+    }
+}

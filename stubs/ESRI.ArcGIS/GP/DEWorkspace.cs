@@ -1,0 +1,35 @@
+// Stand-in for ArcObjects (ESRI.ArcGIS.Geodatabase, workspace data element as a GP value): a workspace path.
+namespace ESRI.ArcGIS.Geodatabase
+{
+    public class DEWorkspaceClass : IGPValue, IDataElement
+    {
+        public string CatalogPath { get; set; }
+
+        public bool IsEmpty()
+        {
+            return string.IsNullOrEmpty(CatalogPath);
+        }
+
+        public string GetAsText()
+        {
+            return CatalogPath ?? "";
+        }
+
+        public void SetAsText(string text)
+        {
+            CatalogPath = text;
+        }
+    }
+
+    public class DEWorkspaceTypeClass : IGPDataType
+    {
+        public IGPValue CreateValue(string text)
+        {
+            return new DEWorkspaceClass { CatalogPath = text };
+        }
+    }
+
+    public class DEWorkspaceType : DEWorkspaceTypeClass
+    {
+    }
+}
