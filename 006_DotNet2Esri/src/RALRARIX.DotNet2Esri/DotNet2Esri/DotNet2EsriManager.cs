@@ -14,7 +14,6 @@ using Newtonsoft.Json;
 using RALRARIX.DotNet2Esri.Interfaces;
 using RALRARIX.DotNet2Esri.EsriGdbWorkers;
 using RALRARIX.DotNet2Esri.SystemFeatures;
-using RALRARIX.DotNet2Esri.Exceptions;
 
 namespace RALRARIX.DotNet2Esri
 {

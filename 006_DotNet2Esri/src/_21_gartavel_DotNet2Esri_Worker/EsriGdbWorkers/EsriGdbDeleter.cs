@@ -1,4 +1,3 @@
-using RALRARIX.DotNet2Esri.Exceptions;
 using RALRARIX.DotNet2Esri.Helpers;
 using RALRARIX.DotNet2Esri.Interfaces;
 using RALRARIX.DotNet2Esri.Workspace;

@@ -1,0 +1,11 @@
+namespace RALRARIX.DotNet2Esri
+{
+    /// <summary>
+    /// Metody prostorovych kontrol
+    /// </summary>
+    public enum CheckMethodEnum
+    {
+        ADD,
+        VALIDATE
+    }
+}
