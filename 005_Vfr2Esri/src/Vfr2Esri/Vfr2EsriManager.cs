@@ -10,9 +10,7 @@ using NLog;
 
 using RALRARIX.DotNet2Esri;
 using RALRARIX.DotNet2Esri.Interfaces;
-using RALRARIX.DotNet2Esri.Config;
 using RALRARIX.DotNet2Esri.SystemFeatures;
-using RALRARIX.DotNet2Esri.Esri;
 
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.esriSystem;
@@ -28,7 +26,12 @@ namespace RALRARIX.Vfr2Esri
     public enum VfrOperationTypeEnum: short
     {
         Import,
-        Update
+        Update,
+        StavovyUkaz = Import,
+        FullDownloadAndImport = Import,
+        ZmenovaVeta = Update,
+        AdditionalUpdate = Update,
+        Fin = Update
     }
 
     public class Vfr2EsriManager
@@ -184,7 +187,7 @@ namespace RALRARIX.Vfr2Esri
                             if (TrackCancel != null && !TrackCancel.Continue())
                                 throw new OperationCanceledException();
 
-                            if (ConfigFile.FeatureClassesToSkip.Contains(childElementName.Replace("vf:", ""), StringComparer.OrdinalIgnoreCase))
+                            if (Config.ConfigFile.FeatureClassesToSkip.Contains(childElementName.Replace("vf:", ""), StringComparer.OrdinalIgnoreCase))
                             {
                                 reader.Read();
                                 _logger.Warn($"Vynechávám třídu prvků {childElementName}");
