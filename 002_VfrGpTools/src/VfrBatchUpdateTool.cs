@@ -8,7 +8,6 @@ using System.IO;
 using System.Reflection;
 using RALRARIX.InstallUtils;
 using RALRARIX.Vfr2Esri;
-using RALRARIX.VfrGpTools.Config;
 using RALRARIX.VfrGpTools.Logging;
 using RALRARIX.VfrGpTools.Tools;
 using ESRI.ArcGIS.DataSourcesFile;
@@ -260,7 +259,13 @@ namespace RALRARIX.VfrGpTools
 
         public IGPMessages Validate(IArray paramvalues, bool updateValues, IGPEnvironmentManager envMgr)
         {
-            return m_GPUtilities.InternalValidate(m_Parameters, paramvalues, updateValues, true, envMgr);
+            if (m_Parameters == null)
+                m_Parameters = ParameterInfo;
+            if (updateValues)
+                UpdateParameters(paramvalues, envMgr);
+            IGPMessages validateMessages = m_GPUtilities.InternalValidate(m_Parameters, paramvalues, updateValues, true, envMgr);
+            UpdateMessages(paramvalues, envMgr, validateMessages);
+            return validateMessages;
         }
 
         public void UpdateParameters(IArray paramvalues, IGPEnvironmentManager pEnvMgr)
@@ -489,7 +494,7 @@ namespace RALRARIX.VfrGpTools
                             {
                                 if (!vfrFilePath.IsVfrVersionValid())
                                 {
-                                    _logger.Error("Tato verze VFR souboru není podporována, zadejte prosím VFR soubor verze {0}. Při použití nepodporované verze VFR může při běhu nástroje dojít k chybám.", ConfigFile.VfrVersion);
+                                    _logger.Error("Tato verze VFR souboru není podporována, zadejte prosím VFR soubor verze {0}. Při použití nepodporované verze VFR může při běhu nástroje dojít k chybám.", Config.ConfigFile.VfrVersion);
                                     return;
                                 }
 

@@ -278,7 +278,13 @@ namespace RALRARIX.VfrGpTools
         /// </summary>
         public IGPMessages Validate(IArray paramvalues, bool updateValues, IGPEnvironmentManager envMgr)
         {
-            return m_GPUtilities.InternalValidate(m_Parameters, paramvalues, updateValues, true, envMgr);
+            if (m_Parameters == null)
+                m_Parameters = ParameterInfo;
+            if (updateValues)
+                UpdateParameters(paramvalues, envMgr);
+            IGPMessages validateMessages = m_GPUtilities.InternalValidate(m_Parameters, paramvalues, updateValues, true, envMgr);
+            UpdateMessages(paramvalues, envMgr, validateMessages);
+            return validateMessages;
         }
 
         /// <summary>
@@ -387,13 +393,13 @@ namespace RALRARIX.VfrGpTools
                         {
                             if (dt.Year < 2012)
                             {
-                                Messages.ReplaceError(4, 9999, "CHYBA: Rok zadaného data " + dt.Date + " je starší jak 2012.");
+                                Messages.ReplaceError((int)sc_parametersName.updateDate, 9999, "CHYBA: Rok zadaného data " + dt.Date + " je starší jak 2012.");
                                 return;
                             }
                         }
                         else
                         {
-                            Messages.ReplaceError(4, 9999, "CHYBA: Zadané datum není platné.");
+                            Messages.ReplaceError((int)sc_parametersName.updateDate, 9999, "CHYBA: Zadané datum není platné.");
                             return;
                         }
                     }
@@ -415,7 +421,7 @@ namespace RALRARIX.VfrGpTools
                         string pathToFolderString = pathToFolder.GetAsText();
                         if (!ToolsHelper.IsValidDirectory(pathToFolderString))
                         {
-                            Messages.ReplaceError(1, 9998, "CHYBA: Odkládací adresář pro XML soubory " + pathToFolderString + " není platný adresář!");
+                            Messages.ReplaceError((int)sc_parametersName.folderForVfrFiles, 9998, "CHYBA: Odkládací adresář pro XML soubory " + pathToFolderString + " není platný adresář!");
                             return;
                         }
                     }

@@ -189,7 +189,9 @@ namespace RALRARIX.VfrGpTools.Tools
             if (updateValues)
                 UpdateParameters(paramvalues, envMgr);
 
-            return m_GPUtilities.InternalValidate(m_Parameters, paramvalues, updateValues, true, envMgr);
+            IGPMessages validateMessages = m_GPUtilities.InternalValidate(m_Parameters, paramvalues, updateValues, true, envMgr);
+            UpdateMessages(paramvalues, envMgr, validateMessages);
+            return validateMessages;
         }
 
         public void UpdateParameters(IArray paramvalues, IGPEnvironmentManager pEnvMgr)

@@ -1,4 +1,4 @@
-using RALRARIX.VfrGpTools.Config;
+using ZipFile = Ionic.Zip.ZipFile;
 using Ionic.Zip;
 using Newtonsoft.Json;
 using NLog;
@@ -25,6 +25,7 @@ namespace RALRARIX.VfrGpTools.Tools
         #region FIELDS
         private static Logger _logger = LogManager.GetCurrentClassLogger();
 
+        private static ConfigFile ConfigFile => Config.ConfigFile;
         private static string _vfrDownloadBasePath = ConfigFile.VfrDownloadUrl;
         private const string _vfrDownloadCompression = ".zip";
 
@@ -45,7 +46,7 @@ namespace RALRARIX.VfrGpTools.Tools
         /// </summary>
         /// <param name="path">Cesta k personalni FGDB</param>
         /// <returns>True/false cesta GDB existuje a validni</returns>
-        public static bool IsValidFGDBWorkspace(string path)
+        public static bool IsValidFGDBWorkspace(this string path)
         {
             if (string.IsNullOrEmpty(path))
             {
@@ -62,7 +63,7 @@ namespace RALRARIX.VfrGpTools.Tools
             return false;
         }
 
-        public static bool IsValidSDEWorkspace(string path)
+        public static bool IsValidSDEWorkspace(this string path)
         {
             if (string.IsNullOrEmpty(path))
             {
@@ -80,7 +81,7 @@ namespace RALRARIX.VfrGpTools.Tools
         /// </summary>
         /// <param name="path">Cesta k personalni FGDB</param>
         /// <returns>True/false cesta GDB existuje a validni</returns>
-        public static bool IsValidDirectory(string path)
+        public static bool IsValidDirectory(this string path)
         {
             if (string.IsNullOrEmpty(path))
             {
@@ -131,14 +132,14 @@ namespace RALRARIX.VfrGpTools.Tools
         /// </summary>
         /// <param name="inFile">Jmeno souboru s cestou</param>
         /// <returns>Datum souboru</returns>
-        public static DateTime GetVfrDateFromFileName(string inFile)
+        public static DateTime GetVfrDateFromFileName(this string inFile)
         {
             DateTime dateVfr = new DateTime();
             string fileName = String.Empty;
 
             if (!String.IsNullOrEmpty(inFile))
             {
-                int lastIndex = inFile.LastIndexOf('\\');
+                int lastIndex = inFile.LastIndexOfAny(new[] { '\\', '/' });
                 if (lastIndex == -1)
                 {
                     fileName = inFile.Substring(0, 8);
@@ -168,7 +169,7 @@ namespace RALRARIX.VfrGpTools.Tools
         /// </summary>
         /// <param name="date">Datum, do ktereho je pozadovane stahnout ZKSH</param>
         /// <returns>Jmeno souboru pro stazeni</returns>
-        public static string GetVfrFileNameZmenovy(DateTime date)
+        public static string GetVfrFileNameZmenovy(this DateTime date)
         {
             return string.Format("{0}_{1}_{2}.xml", date.ToString(_downloadFileDateFormat), _downloadFilePrefixStat, "ZKSH");
         }
@@ -178,7 +179,7 @@ namespace RALRARIX.VfrGpTools.Tools
         /// </summary>
         /// <param name="inFile">XML soubor</param>
         /// <returns>Nazev predchoziho souboru, pokud se nejedna UKSH vraci prazdny retezec</returns>
-        public static String GetPreviousVfrFileName(string inFile)
+        public static String GetPreviousVfrFileName(this string inFile)
         {
             string vetaPredchoziSoubor = string.Empty;
             using (var xr = new XmlTextReader(inFile))
@@ -201,7 +202,7 @@ namespace RALRARIX.VfrGpTools.Tools
         /// </summary>
         /// <param name="inFile">XML soubor k ověření</param>
         /// <returns>True pokud odpovídá požadované verzi, jinak False</returns>
-        public static bool IsVfrVersionValid(string inFile)
+        public static bool IsVfrVersionValid(this string inFile)
         {
             using (var xr = new XmlTextReader(inFile))
             {
@@ -522,7 +523,7 @@ namespace RALRARIX.VfrGpTools.Tools
         /// <param name="beginDate">Prvni datum</param>
         /// <param name="endDate">Posledni datum</param>
         /// <returns></returns>
-        public static IList<DateTime> GetAllDatesBetween(DateTime beginDate, DateTime endDate)
+        public static IList<DateTime> GetAllDatesBetween(this DateTime beginDate, DateTime endDate)
         {
             if (beginDate > endDate)
             {
