@@ -3,24 +3,8 @@ using ESRI.ArcGIS.Geodatabase;
 
 namespace ESRI.ArcGIS.DataSourcesFile
 {
-    public class DEFileClass : IGPValue, IDataElement
+    public class DEFileClass : DataElementValue
     {
-        public string CatalogPath { get; set; }
-
-        public bool IsEmpty()
-        {
-            return string.IsNullOrEmpty(CatalogPath);
-        }
-
-        public string GetAsText()
-        {
-            return CatalogPath ?? "";
-        }
-
-        public void SetAsText(string text)
-        {
-            CatalogPath = text;
-        }
     }
 
     public class DEFileTypeClass : IGPDataType

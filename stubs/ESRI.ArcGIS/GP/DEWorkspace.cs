@@ -1,7 +1,8 @@
 // Stand-in for ArcObjects (ESRI.ArcGIS.Geodatabase, workspace data element as a GP value): a workspace path.
 namespace ESRI.ArcGIS.Geodatabase
 {
-    public class DEWorkspaceClass : IGPValue, IDataElement
+    /// <summary>A data element given by its path (workspace, file, folder).</summary>
+    public abstract class DataElementValue : IGPValue, IDataElement
     {
         public string CatalogPath { get; set; }
 
@@ -19,6 +20,10 @@ namespace ESRI.ArcGIS.Geodatabase
         {
             CatalogPath = text;
         }
+    }
+
+    public class DEWorkspaceClass : DataElementValue
+    {
     }
 
     public class DEWorkspaceTypeClass : IGPDataType
