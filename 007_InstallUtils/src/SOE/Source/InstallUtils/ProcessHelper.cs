@@ -40,6 +40,7 @@ namespace RALRARIX.InstallUtils
                 _process.BeginErrorReadLine();
                 if (!_process.WaitForExit(waitTime))
                     throw new Exception(string.Format("{0} failed. Process timed out.", processName));
+                _process.WaitForExit();
                 if (_process.ExitCode != 0)
                 {
                     if (_errors != "")
