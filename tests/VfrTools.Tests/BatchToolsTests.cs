@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using ESRI.ArcGIS.DataSourcesGDB;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geoprocessing;
@@ -159,18 +158,7 @@ namespace VfrTools.Tests
         static List<string> Texts(List<IGPMessage> messages, esriGPMessageType type) =>
             messages.Where(m => m.Type == type).Select(m => m.Description).ToList();
 
-        List<object> Values(string table, string field, string where = "")
-        {
-            IQueryDef query = ((IFeatureWorkspace)new FileGDBWorkspaceFactoryClass().OpenFromFile(_gdb, 0)).CreateQueryDef();
-            query.Tables = table;
-            query.SubFields = field;
-            query.WhereClause = where;
-            ICursor cursor = query.Evaluate();
-            var values = new List<object>();
-            for (IRow row = cursor.NextRow(); row != null; row = cursor.NextRow())
-                values.Add(row.get_Value(0));
-            return values;
-        }
+        List<object> Values(string table, string field, string where = "") => TestData.Values(_gdb, table, field, where);
 
         List<DateTime> MetadataDates() => Values("VFRMetadata", "Datum").Select(Convert.ToDateTime).OrderBy(d => d).ToList();
     }

@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using ESRI.ArcGIS.DataSourcesGDB;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using RALRARIX.DotNet2Esri;
-using RALRARIX.DotNet2Esri.Helpers;
 using RALRARIX.DotNet2Esri.SystemFeatures;
 using RALRARIX.Vfr2Esri;
 using RALRARIX.VFR.GdbFeature;
@@ -43,20 +41,13 @@ namespace VfrTools.Tests
                 _manager.Import(block.Value, false);
         }
 
-        IDataset Dataset(string name) =>
-            EsriWorkspaceHelper.GetDatasetByName(new FileGDBWorkspaceFactoryClass().OpenFromFile(_gdb, 0), name);
+        IDataset Dataset(string name) => TestData.Dataset(_gdb, name);
 
-        List<IRow> Rows(string dataset, string where = "", IGeometry within = null)
-        {
-            IQueryFilter filter = within == null ? new QueryFilter { WhereClause = where }
-                : (IQueryFilter)new SpatialFilterClass { Geometry = within, SpatialRel = esriSpatialRelEnum.esriSpatialRelWithin, GeometryField = "Shape" };
-            var rows = new List<IRow>();
-            ICursor cursor = ((ITable)Dataset(dataset)).Search(filter, false);
-            for (IRow row = cursor.NextRow(); row != null; row = cursor.NextRow()) rows.Add(row);
-            return rows;
-        }
+        List<IRow> Rows(string dataset, string where = "", IGeometry within = null) =>
+            TestData.Rows(_gdb, dataset, within == null ? new QueryFilter { WhereClause = where }
+                : (IQueryFilter)new SpatialFilterClass { Geometry = within, SpatialRel = esriSpatialRelEnum.esriSpatialRelWithin, GeometryField = "Shape" });
 
-        static object Val(IRow row, string field) => row.get_Value(row.Fields.FindField(field));
+        static object Val(IRow row, string field) => TestData.Value(row, field);
 
         static long Long(IRow row, string field) => Convert.ToInt64(Val(row, field));
 

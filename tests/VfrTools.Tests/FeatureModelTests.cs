@@ -113,10 +113,4 @@ namespace VfrTools.Tests
             Assert.All(related, r => Assert.Equal(r.Parent.GetPrimaryKeyValue(), r.Child.GetPrimaryKeyValue()));
         }
     }
-
-    static class TestData
-    {
-        public static string File(string name) =>
-            Path.Combine(Path.GetDirectoryName(typeof(TestData).Assembly.Location), "data", name);
-    }
 }

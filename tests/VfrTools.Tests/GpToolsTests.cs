@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using ESRI.ArcGIS.DataSourcesGDB;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geoprocessing;
-using RALRARIX.DotNet2Esri.Helpers;
 using RALRARIX.InstallUtils;
 using RALRARIX.VfrGpTools;
 using RALRARIX.VfrGpTools.Tools;
@@ -51,15 +49,7 @@ namespace VfrTools.Tests
             }
         }
 
-        List<object> Values(string table, string field, string where = "")
-        {
-            var workspace = new FileGDBWorkspaceFactoryClass().OpenFromFile(_gdb, 0);
-            var rows = ((ITable)EsriWorkspaceHelper.GetDatasetByName(workspace, table)).Search(new QueryFilter { WhereClause = where }, false);
-            var values = new List<object>();
-            for (IRow row = rows.NextRow(); row != null; row = rows.NextRow())
-                values.Add(row.get_Value(rows.FindField(field)));
-            return values;
-        }
+        List<object> Values(string table, string field, string where = "") => TestData.Values(_gdb, table, field, where);
 
         static IArray Fill(IGPFunction tool, params string[] texts)
         {

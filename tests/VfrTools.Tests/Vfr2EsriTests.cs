@@ -6,10 +6,10 @@ using System.Linq;
 using ESRI.ArcGIS.DataSourcesGDB;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
-using RALRARIX.DotNet2Esri.Helpers;
 using RALRARIX.Vfr2Esri;
 using RALRARIX.Vfr2Esri.FtsFields;
 using Xunit;
+using static VfrTools.Tests.TestData;
 
 namespace VfrTools.Tests
 {
@@ -35,19 +35,6 @@ namespace VfrTools.Tests
 
         static DateTime DateOf(string file) => DateTime.ParseExact(file.Substring(0, 8), "yyyyMMdd", CultureInfo.InvariantCulture);
 
-        static IDataset Dataset(string gdb, string name) =>
-            EsriWorkspaceHelper.GetDatasetByName(new FileGDBWorkspaceFactoryClass().OpenFromFile(gdb, 0), name);
-
-        static List<IRow> Rows(string gdb, string dataset, string where = "")
-        {
-            var rows = new List<IRow>();
-            ICursor cursor = ((ITable)Dataset(gdb, dataset)).Search(new QueryFilter { WhereClause = where }, false);
-            for (IRow row; (row = cursor.NextRow()) != null;)
-                rows.Add(row);
-            return rows;
-        }
-
-        static object Value(IRow row, string field) => row.get_Value(row.Fields.FindField(field));
 
         string Text(string dataset, string field, string where) => Value(Rows(Gdb, dataset, where).Single(), field).ToString();
 
