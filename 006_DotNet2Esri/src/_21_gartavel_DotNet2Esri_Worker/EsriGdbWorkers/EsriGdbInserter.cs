@@ -259,8 +259,7 @@ namespace RALRARIX.DotNet2Esri.EsriGdbWorkers
             switch (EsriWorkspaceHelper.FieldType2EsriFieldType(fieldInfo.FieldType))
             {
                 case esriFieldType.esriFieldTypeString:
-                    string text = value.ToString();
-                    return (fieldInfo.Length > 0 && text.Length > fieldInfo.Length) ? text.Substring(0, fieldInfo.Length) : text;
+                    return value.ToString();
                 case esriFieldType.esriFieldTypeSmallInteger:
                     return Convert.ToInt16(value);
                 case esriFieldType.esriFieldTypeInteger:
