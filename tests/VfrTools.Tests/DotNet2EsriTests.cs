@@ -9,6 +9,7 @@ using RALRARIX.DotNet2Esri.SystemFeatures;
 using RALRARIX.Vfr2Esri;
 using RALRARIX.VFR.GdbFeature;
 using RALRARIX.VFR.Xml2DotNet;
+using RALRARIX.VFR.Xml2DotNet.Gml;
 using RALRARIX.VFR.Xml2DotNet.VfrFeatures;
 using Xunit;
 
@@ -146,6 +147,29 @@ namespace VfrTools.Tests
             Assert.Equal(new[] { "Parcela", "ParcelaDefinicniBod" }, log.Select(r => (string)Val(r, "DatasetName")).OrderBy(n => n));
             Assert.All(log, r => Assert.Equal(invalid.Id, Long(r, "FeatureId")));
             Assert.All(log, r => Assert.Equal("20261130_OB_500011_UKSH", Val(r, "VfrFileName")));
+        }
+
+        [Fact]
+        public void WithSkipNullPolygonsAParcelWithoutAPolygonIsLeftOutOfParcelaOnly()
+        {
+            var parcels = FeatureModelTests.Read(Ob)["vf:Parcela"].Cast<ParcelaFeature>().ToList();
+            parcels[0].PaiGeometrie.HraniceOrig = null;
+            ((DirectPositionListType)((LinearRingType)parcels[1].PaiGeometrie.HraniceOrig.Item.exterior.Item).Items[0]).coords =
+                "-698910 -1100900 -698890 -1100900 -698910 -1100900 -698910 -1100900"; // plocha 0
+            bool saved = Config.ConfigFile.SkipNullPolygons;
+            Config.ConfigFile.SkipNullPolygons = true;
+            try
+            {
+                _manager.Import(parcels.Cast<IGdbFeature>().ToList(), false);
+            }
+            finally
+            {
+                Config.ConfigFile.SkipNullPolygons = saved;
+            }
+
+            Assert.Equal(6, Rows("Parcela").Count);
+            Assert.Empty(Rows("Parcela", string.Format("Id IN ({0}, {1})", parcels[0].Id, parcels[1].Id)));
+            Assert.Equal(8, Rows("ParcelaDefinicniBod").Count);
         }
 
         [Theory]

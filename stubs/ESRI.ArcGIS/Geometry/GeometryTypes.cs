@@ -36,6 +36,7 @@ namespace ESRI.ArcGIS.Geometry
     {
         esriGeometryType GeometryType { get; }
         ISpatialReference SpatialReference { get; set; }
+        bool IsEmpty { get; }
     }
 
     public interface IPoint : IGeometry

@@ -10,6 +10,7 @@ namespace ESRI.ArcGIS.Geometry
         public double X { get; set; } = double.NaN;
         public double Y { get; set; } = double.NaN;
         public esriGeometryType GeometryType { get { return esriGeometryType.esriGeometryPoint; } }
+        public bool IsEmpty { get { return double.IsNaN(X); } }
         public ISpatialReference SpatialReference { get; set; }
     }
 
@@ -18,6 +19,7 @@ namespace ESRI.ArcGIS.Geometry
         internal readonly List<Coordinate> Points = new List<Coordinate>();
 
         public esriGeometryType GeometryType { get { return esriGeometryType.esriGeometryMultipoint; } }
+        public bool IsEmpty { get { return Points.Count == 0; } }
         public ISpatialReference SpatialReference { get; set; }
         public bool IsKnownSimple { get; set; }
 

@@ -12,6 +12,7 @@ namespace ESRI.ArcGIS.Geometry
         internal readonly SegmentList Path = new SegmentList();
 
         public esriGeometryType GeometryType { get { return esriGeometryType.esriGeometryRing; } }
+        public bool IsEmpty { get { return Path.Segments.Count == 0; } }
         public ISpatialReference SpatialReference { get; set; }
 
         public void Close()
@@ -43,6 +44,7 @@ namespace ESRI.ArcGIS.Geometry
         internal readonly List<SegmentList> Parts = new List<SegmentList>();
 
         public esriGeometryType GeometryType { get { return esriGeometryType.esriGeometryPolyline; } }
+        public bool IsEmpty { get { return Parts.All(p => p.Segments.Count == 0); } }
         public ISpatialReference SpatialReference { get; set; }
         public bool IsKnownSimple { get; set; }
 
@@ -104,6 +106,7 @@ namespace ESRI.ArcGIS.Geometry
         internal readonly List<RingClass> Rings = new List<RingClass>();
 
         public esriGeometryType GeometryType { get { return esriGeometryType.esriGeometryPolygon; } }
+        public bool IsEmpty { get { return Rings.All(r => r.IsEmpty); } }
         public ISpatialReference SpatialReference { get; set; }
         public bool IsKnownSimple { get; set; }
 
@@ -181,6 +184,7 @@ namespace ESRI.ArcGIS.Geometry
         internal readonly List<IGeometry> Members = new List<IGeometry>();
 
         public esriGeometryType GeometryType { get { return esriGeometryType.esriGeometryBag; } }
+        public bool IsEmpty { get { return Members.Count == 0; } }
         public ISpatialReference SpatialReference { get; set; }
 
         public int GeometryCount { get { return Members.Count; } }

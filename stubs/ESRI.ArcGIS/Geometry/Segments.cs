@@ -27,6 +27,7 @@ namespace ESRI.ArcGIS.Geometry
         public Coordinate From { get; private set; }
         public Coordinate To { get; private set; }
         public esriGeometryType GeometryType { get { return esriGeometryType.esriGeometryLine; } }
+        public bool IsEmpty { get { return false; } }
         public ISpatialReference SpatialReference { get; set; }
 
         public void AppendVertices(List<Coordinate> vertices)
@@ -48,6 +49,7 @@ namespace ESRI.ArcGIS.Geometry
         private bool _isLine;
 
         public esriGeometryType GeometryType { get { return esriGeometryType.esriGeometryCircularArc; } }
+        public bool IsEmpty { get { return false; } }
         public ISpatialReference SpatialReference { get; set; }
 
         Coordinate ISegmentImpl.From { get { return _from; } }

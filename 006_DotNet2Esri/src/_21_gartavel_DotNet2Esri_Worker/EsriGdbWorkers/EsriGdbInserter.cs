@@ -143,6 +143,8 @@ namespace RALRARIX.DotNet2Esri.EsriGdbWorkers
             List<FieldInfoAttribute> geomFieldsAttribs = fieldsAttribs.Where(f => f.FieldType == "Geometry").ToList();
 
             IFeatureClass featureClass = dataset as IFeatureClass;
+            //prvek s prazdnym polygonem se do polygonove tridy prvku nevklada (skipNullPolygons)
+            bool skipNullPolygons = Config.ConfigFile.SkipNullPolygons && featureClass != null && featureClass.ShapeType == esriGeometryType.esriGeometryPolygon;
             int countInserted = 0;
 
             using (ComReleaser comReleaser = new ComReleaser())
@@ -182,6 +184,11 @@ namespace RALRARIX.DotNet2Esri.EsriGdbWorkers
                             }
 
                             IGeometry shape = GetShape(feature, geomFieldsAttribs, spatialReference);
+                            if (skipNullPolygons && (shape == null || shape.IsEmpty))
+                            {
+                                _logger.Warn("Prvek {0} s id {1} se nevklada do {2}, bude preskocen. Duvod: polygon je null nebo prazdny.", featureType.Name, feature.GetPrimaryKeyValue(), dataset.BrowseName);
+                                continue;
+                            }
                             if (shape != null)
                             {
                                 featureBuffer.set_Value(shapeIndex, shape);
