@@ -46,7 +46,7 @@ namespace RALRARIX.VFR.GdbFeature
                     {
                         object parentKey = GetFieldValue(GdbFeatureHelper.GetPrimaryKeyFieldName(this.GetType()));
                         if (parentKey != null)
-                            featureItem.SetFieldValue(GdbFeatureHelper.GetPrimaryKeyFieldName(featureItem.GetType()),
+                            featureItem.SetFieldValue(GdbFeatureHelper.GetForeignKeyFieldName(featureItem.GetType(), this.GetType()),
                             parentKey);
                     }
                         

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using RALRARIX.VFR.GdbFeature;
 
 namespace RALRARIX.GdbFeature
 {
