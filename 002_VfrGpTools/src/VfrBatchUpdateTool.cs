@@ -296,9 +296,9 @@ namespace RALRARIX.VfrGpTools
 
         public void UpdateMessages(IArray paramvalues, IGPEnvironmentManager pEnvMgr, IGPMessages Messages)
         {
-            IGPValue targetGDB = m_GPUtilities.UnpackGPValue(m_Parameters.get_Element((int) sc_parametersName.targetWorkspace)); // Workspace
-            IGPValue dirParam = m_GPUtilities.UnpackGPValue(m_Parameters.get_Element((int) sc_parametersName.scratchFolder)); // Folder
-            IGPValue sDate = m_GPUtilities.UnpackGPValue(m_Parameters.get_Element((int) sc_parametersName.updateDate)); // Date
+            IGPValue targetGDB = m_GPUtilities.UnpackGPValue(paramvalues.get_Element((int) sc_parametersName.targetWorkspace)); // Workspace
+            IGPValue dirParam = m_GPUtilities.UnpackGPValue(paramvalues.get_Element((int) sc_parametersName.scratchFolder)); // Folder
+            IGPValue sDate = m_GPUtilities.UnpackGPValue(paramvalues.get_Element((int) sc_parametersName.updateDate)); // Date
 
             if (!targetGDB.IsEmpty())
             {
@@ -358,7 +358,7 @@ namespace RALRARIX.VfrGpTools
                 }
 
                 // kontrola adresare pro stahovani vfr souboru
-                IGPValue sFolder = m_GPUtilities.UnpackGPValue(m_Parameters.get_Element((int) sc_parametersName.folderForVfrFiles)); // folderForVfrFiles
+                IGPValue sFolder = m_GPUtilities.UnpackGPValue(paramvalues.get_Element((int) sc_parametersName.folderForVfrFiles)); // folderForVfrFiles
                 if (sFolder != null && !sFolder.IsEmpty())
                 {
                     string dirName = sFolder.GetAsText();
@@ -406,30 +406,30 @@ namespace RALRARIX.VfrGpTools
                 string scratchFolder = m_GPUtilities.UnpackGPValue(scratchFolderParam).GetAsText();
 
                 // date 
-                IGPParameter3 updDateParam = (IGPParameter3) m_Parameters.get_Element((int) sc_parametersName.updateDate);
+                IGPParameter3 updDateParam = (IGPParameter3) paramvalues.get_Element((int) sc_parametersName.updateDate);
                 IGPValue sDate = m_GPUtilities.UnpackGPValue(updDateParam);
 
                 // backup
-                IGPParameter3 updBackupParam = (IGPParameter3) m_Parameters.get_Element((int) sc_parametersName.updateBackup);
+                IGPParameter3 updBackupParam = (IGPParameter3) paramvalues.get_Element((int) sc_parametersName.updateBackup);
                 bool doBackup = ((IGPBoolean) m_GPUtilities.UnpackGPValue(updBackupParam)).Value;
                 _logger.Trace($"Execute: doBackup {doBackup}, isDisable {updBackupParam.Enabled}");
                 // skip features with lack of geometry
-                IGPParameter3 skipInvalidFeaturesParam = (IGPParameter3) m_Parameters.get_Element((int) sc_parametersName.skipInvalidFeatures);
+                IGPParameter3 skipInvalidFeaturesParam = (IGPParameter3) paramvalues.get_Element((int) sc_parametersName.skipInvalidFeatures);
                 bool writeSkipGeom = ((IGPBoolean) m_GPUtilities.UnpackGPValue(skipInvalidFeaturesParam)).Value;
                 _logger.Trace($"Execute: writeSkipGeom {writeSkipGeom}, isDisable {skipInvalidFeaturesParam.Enabled}");
 
                 // check attribs GDB
-                IGPParameter3 checkAttribsGdbParam = (IGPParameter3) m_Parameters.get_Element((int) sc_parametersName.checkAttribsGdb);
+                IGPParameter3 checkAttribsGdbParam = (IGPParameter3) paramvalues.get_Element((int) sc_parametersName.checkAttribsGdb);
                 bool chckAttribsGdbValue = ((IGPBoolean) m_GPUtilities.UnpackGPValue(checkAttribsGdbParam)).Value;
 
                 // folder for VFR files
-                IGPParameter3 keepVfrParam = (IGPParameter3) m_Parameters.get_Element((int) sc_parametersName.keepVfrFiles);
+                IGPParameter3 keepVfrParam = (IGPParameter3) paramvalues.get_Element((int) sc_parametersName.keepVfrFiles);
                 bool keepVfrParamValue = ((IGPBoolean) m_GPUtilities.UnpackGPValue(keepVfrParam)).Value;
 
                 if (keepVfrParamValue)
                 {
                     keepVfrLocalFiles = keepVfrParamValue;
-                    IGPParameterEdit3 folderForVfrParam = (IGPParameterEdit3) m_Parameters.get_Element((int) sc_parametersName.folderForVfrFiles);
+                    IGPParameterEdit3 folderForVfrParam = (IGPParameterEdit3) paramvalues.get_Element((int) sc_parametersName.folderForVfrFiles);
                     IGPValue folderForVfrFiles = m_GPUtilities.UnpackGPValue(folderForVfrParam);
                     if (folderForVfrFiles != null)
                     {
@@ -445,6 +445,7 @@ namespace RALRARIX.VfrGpTools
                         DateTimeStyles.None, out updDate))
                 {
                     _logger.Error("Zadané datum není platné.");
+                    return;
                 }
 
                 // Create a Converter object and set the properties

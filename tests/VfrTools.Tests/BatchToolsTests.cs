@@ -104,10 +104,25 @@ namespace VfrTools.Tests
             Assert.Equal(new[] { new DateTime(2026, 11, 30), new DateTime(2026, 12, 1), new DateTime(2026, 12, 2) }, MetadataDates());
             Assert.Equal(new[] { "20261201_ST_ZKSH.xml", "20261202_ST_ZKSH.xml" }, Directory.GetFiles(keep).Select(Path.GetFileName).OrderBy(n => n));
 
-            var again = Run(new VfrBatchUpdateTool(), args);
+            // spuštěná instance nemusí být ta, kterou dialog validoval
+            var again = Run(new VfrBatchUpdateTool(), new VfrBatchUpdateTool(), true, args);
 
             Assert.Contains("Databaze je aktualni k zadanemu datu.", Texts(again, esriGPMessageType.esriGPMessageTypeWarning));
             Assert.Equal(3, MetadataDates().Count);
+        }
+
+        [Fact]
+        public void BatchImportRunFromAScriptTakesTheGivenDate()
+        {
+            _vdp.Serve("20261031", TestData.File("20261130_OB_500011_UKSH.xml"));
+            string kody = Path.Combine(_dir, "obce.txt");
+            File.WriteAllLines(kody, new[] { "500011" });
+            var tool = new VfrBatchImportTool();
+
+            var messages = Run(tool, tool, false, ("inputFile", kody), ("targetWorkspace", _gdb), ("scratchFolder", _dir), ("updateDate", "15.11.2026"));
+
+            Assert.Empty(Texts(messages, esriGPMessageType.esriGPMessageTypeError));
+            Assert.Equal(new[] { new DateTime(2026, 10, 31) }, MetadataDates());
         }
 
         [Theory]
@@ -138,7 +153,10 @@ namespace VfrTools.Tests
                 .Execute(TestData.File("20261130_OB_500011_UKSH.xml"), new DateTime(2026, 11, 30), false, false, false, false, "");
 
         // As the tool dialog: fills the parameters, validates (no error allowed), then runs the tool; returns its messages.
-        List<IGPMessage> Run(IGPFunction2 tool, params (string Name, string Value)[] args)
+        List<IGPMessage> Run(IGPFunction2 tool, params (string Name, string Value)[] args) => Run(tool, tool, true, args);
+
+        // The validator validates as the dialog (updateValues) or as a script, the tool runs.
+        List<IGPMessage> Run(IGPFunction2 validator, IGPFunction2 tool, bool updateValues, params (string Name, string Value)[] args)
         {
             IGPEnvironmentManager env = new GPEnvironmentManagerClass();
             env.FindEnvironment("scratchWorkspace").Value.SetAsText(_dir);
@@ -147,7 +165,7 @@ namespace VfrTools.Tests
             for (int i = 0; i < values.Count; i++)
                 foreach (var arg in args.Where(a => a.Name == ((GPParameterClass)values.get_Element(i)).Name))
                     utilities.UnpackGPValue(values.get_Element(i)).SetAsText(arg.Value);
-            Assert.Empty(Texts(All(tool.Validate(values, true, env)), esriGPMessageType.esriGPMessageTypeError));
+            Assert.Empty(Texts(All(validator.Validate(values, updateValues, env)), esriGPMessageType.esriGPMessageTypeError));
             var messages = new GPMessagesClass();
             tool.Execute(values, null, env, messages);
             return All(messages);

@@ -119,6 +119,8 @@ namespace VfrTools.Tests
         public void UpdateToolAppliesAChangeFileAndRefusesOneNotNewerThanTheGdb()
         {
             Assert.Equal(0, RunGpHost(TestData.File(Ob)).code);
+            // jako ze skriptu, bez aktualizace hodnot: kontrolují se zadané hodnoty
+            Assert.Contains(Errors(new VfrUpdateTool().Validate(Fill(new VfrUpdateTool(), Path.Combine(_dir, "chybi.xml"), _gdb), false, _env)), e => e.EndsWith("neexistuje!"));
             var tool = new VfrUpdateTool();
             IArray values = Fill(tool, TestData.File("20261201_ST_ZKSH.xml"), _gdb);
             Assert.Empty(Errors(tool.Validate(values, true, _env)));
@@ -133,10 +135,26 @@ namespace VfrTools.Tests
             Assert.Equal(new object[] { new DateTime(2026, 11, 30), new DateTime(2026, 12, 1) }, Values("VFRMetadata", "Datum").OrderBy(d => d));
 
             messages = new GPMessagesClass();
-            tool.Execute(values, null, _env, messages);
+            new VfrUpdateTool().Execute(values, null, _env, messages); // instance, která hodnoty nevalidovala
 
             Assert.Contains(Errors(messages), e => e.StartsWith("Změnový soubor obsahuje změny staršího data"));
             Assert.Equal(2, Values("VFRMetadata", "Datum").Count);
+        }
+
+        [Fact]
+        public void ImportToolRunFromAScriptTakesTheGivenSkipInvalidFeatures()
+        {
+            string file = Path.Combine(_dir, Ob);
+            File.WriteAllText(file, File.ReadAllText(TestData.File(Ob)).Replace("<pai:DruhPozemkuKod>5<", "<pai:DruhPozemkuKod>40000<"));
+            var tool = new VfrImportTool();
+            IArray values = Fill(tool, file, _gdb, "true");
+            Assert.Empty(Errors(tool.Validate(values, false, _env)));
+            var messages = new GPMessagesClass();
+
+            tool.Execute(values, null, _env, messages);
+
+            Assert.Empty(Errors(messages));
+            Assert.Equal(7, Values("Parcela", "Id").Count);
         }
 
         [Fact]

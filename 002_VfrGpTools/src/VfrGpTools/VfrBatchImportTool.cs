@@ -340,16 +340,16 @@ namespace RALRARIX.VfrGpTools
         /// </summary>
         public void UpdateMessages(IArray paramvalues, IGPEnvironmentManager pEnvMgr, IGPMessages Messages)
         {
-            IGPValue inputFile = m_GPUtilities.UnpackGPValue((IGPParameter)m_Parameters.get_Element((int)sc_parametersName.inputFile));
-            IGPValue inputWorkspace = m_GPUtilities.UnpackGPValue((IGPParameter)m_Parameters.get_Element((int)sc_parametersName.targetWorkspace));
-            IGPValue inputWorkspaceScrath = m_GPUtilities.UnpackGPValue((IGPParameter)m_Parameters.get_Element((int)sc_parametersName.scratchFolder));
-            IGPValue inputDate = m_GPUtilities.UnpackGPValue((IGPParameter)m_Parameters.get_Element((int)sc_parametersName.updateDate));
+            IGPValue inputFile = m_GPUtilities.UnpackGPValue((IGPParameter)paramvalues.get_Element((int)sc_parametersName.inputFile));
+            IGPValue inputWorkspace = m_GPUtilities.UnpackGPValue((IGPParameter)paramvalues.get_Element((int)sc_parametersName.targetWorkspace));
+            IGPValue inputWorkspaceScrath = m_GPUtilities.UnpackGPValue((IGPParameter)paramvalues.get_Element((int)sc_parametersName.scratchFolder));
+            IGPValue inputDate = m_GPUtilities.UnpackGPValue((IGPParameter)paramvalues.get_Element((int)sc_parametersName.updateDate));
             IGPParameter3 updateVfrParameter3 = ((IGPParameter3)m_Parameters.get_Element((int)sc_parametersName.update));
-            IGPParameter3 backupParameter3 = ((IGPParameter3)m_Parameters.get_Element((int)sc_parametersName.updateBackup));
+            IGPParameter3 backupParameter3 = ((IGPParameter3)paramvalues.get_Element((int)sc_parametersName.updateBackup));
             bool doVfrUpdate = (m_GPUtilities.UnpackGPValue(updateVfrParameter3) as IGPBoolean).Value;
             bool doBackupChanged = (m_GPUtilities.UnpackGPValue(backupParameter3) as IGPBoolean).Value;
 
-            IGPValue pathToFolder = m_GPUtilities.UnpackGPValue((IGPParameter)m_Parameters.get_Element((int)sc_parametersName.folderForVfrFiles));
+            IGPValue pathToFolder = m_GPUtilities.UnpackGPValue((IGPParameter)paramvalues.get_Element((int)sc_parametersName.folderForVfrFiles));
 
             if (!inputFile.IsEmpty())
             {
@@ -361,7 +361,7 @@ namespace RALRARIX.VfrGpTools
                     return;
                 }
 
-                if (Path.GetExtension(sFile) != ".txt")
+                if (Path.GetExtension(sFile).ToLowerInvariant() != ".txt")
                 {
                     Messages.ReplaceWarning(0, "VAROVANI: Soubor " + sFile + " nemá příponu TXT");
                 }
@@ -472,7 +472,7 @@ namespace RALRARIX.VfrGpTools
                 IGPValue scratchWorkspaceValue = m_GPUtilities.UnpackGPValue(scratchWorkspaceParam);
                 string sScratchWorkspace = scratchWorkspaceValue.GetAsText();
 
-                IGPParameter3 updateDateParameter = ((IGPParameter3)m_Parameters.get_Element((int)sc_parametersName.updateDate));
+                IGPParameter3 updateDateParameter = ((IGPParameter3)paramvalues.get_Element((int)sc_parametersName.updateDate));
                 IGPValue updatedDateValue = m_GPUtilities.UnpackGPValue(updateDateParameter);
                 DateTime updateDate = DateTime.Now;
                 if (!updatedDateValue.IsEmpty())
@@ -480,6 +480,7 @@ namespace RALRARIX.VfrGpTools
                     if (!DateTime.TryParseExact(updatedDateValue.GetAsText(), DATE_TIME_FORMAT, _dateTimeFormatProv, System.Globalization.DateTimeStyles.None, out updateDate))
                     {
                         _logger.Error("Zadané datum není platné.");
+                        return;
                     }
                 }
 
@@ -487,18 +488,18 @@ namespace RALRARIX.VfrGpTools
                 doUpdate = (m_GPUtilities.UnpackGPValue(updateVfrParameter3) as IGPBoolean).Value;
                 _logger.Trace("Execute: doUpdate {0}, isDisable {1}", doUpdate, updateVfrParameter3.Enabled);
 
-                IGPParameter3 backupParameter3 = ((IGPParameter3)m_Parameters.get_Element((int)sc_parametersName.updateBackup));
+                IGPParameter3 backupParameter3 = ((IGPParameter3)paramvalues.get_Element((int)sc_parametersName.updateBackup));
                 var doBackupChanged = doUpdate && (m_GPUtilities.UnpackGPValue(backupParameter3) as IGPBoolean).Value;
                 _logger.Trace("Execute: doBackup {0}, isDisable {1}", doBackupChanged, backupParameter3.Enabled);
 
-                IGPParameter3 skipInvalidParameter3 = ((IGPParameter3)m_Parameters.get_Element((int)sc_parametersName.skipInvalidFeatures));
+                IGPParameter3 skipInvalidParameter3 = ((IGPParameter3)paramvalues.get_Element((int)sc_parametersName.skipInvalidFeatures));
                 bool doSkipInvalid = (m_GPUtilities.UnpackGPValue(skipInvalidParameter3) as IGPBoolean).Value;
                 _logger.Trace("Execute: writeSkipGeom {0}, isDisable {1}, hodnota sama {2}", doSkipInvalid, skipInvalidParameter3.Enabled, (m_GPUtilities.UnpackGPValue(skipInvalidParameter3) as IGPBoolean).Value);
 
                 IGPParameter3 buildFtsFieldsParameter3 = ((IGPParameter3)m_Parameters.get_Element((int)sc_parametersName.calcFtsFields));
                 bool buildFtsFields = (m_GPUtilities.UnpackGPValue(buildFtsFieldsParameter3) as IGPBoolean).Value;
 
-                IGPParameter3 keepVfrFilesParameter3 = ((IGPParameter3)m_Parameters.get_Element((int)sc_parametersName.keepVfrFiles));
+                IGPParameter3 keepVfrFilesParameter3 = ((IGPParameter3)paramvalues.get_Element((int)sc_parametersName.keepVfrFiles));
                 var keepVfrFilesOld = (m_GPUtilities.UnpackGPValue(keepVfrFilesParameter3) as IGPBoolean).Value;
 
                 // если обновление то
@@ -509,7 +510,7 @@ namespace RALRARIX.VfrGpTools
                     if (keepVfrFilesOld)
                     {
                         keepVfrFiles = keepVfrFilesOld;
-                        IGPParameterEdit3 folderForVfrFileParam = ((IGPParameterEdit3)m_Parameters.get_Element((int)sc_parametersName.folderForVfrFiles));
+                        IGPParameterEdit3 folderForVfrFileParam = ((IGPParameterEdit3)paramvalues.get_Element((int)sc_parametersName.folderForVfrFiles));
                         IGPValue folderForVfrFilesValue = m_GPUtilities.UnpackGPValue(folderForVfrFileParam);
                         if (null != folderForVfrFilesValue)
                         {

@@ -213,8 +213,8 @@ namespace RALRARIX.VfrGpTools.Tools
 
         public void UpdateMessages(IArray paramvalues, IGPEnvironmentManager pEnvMgr, IGPMessages Messages)
         {
-            var inputXmlName = m_GPUtilities.UnpackGPValue((IGPParameter)m_Parameters.get_Element((int)sc_parametersName.inputXmlFile));
-            var targetGDB = m_GPUtilities.UnpackGPValue((IGPParameter)m_Parameters.get_Element((int)sc_parametersName.targetWorkspace));
+            var inputXmlName = m_GPUtilities.UnpackGPValue((IGPParameter)paramvalues.get_Element((int)sc_parametersName.inputXmlFile));
+            var targetGDB = m_GPUtilities.UnpackGPValue((IGPParameter)paramvalues.get_Element((int)sc_parametersName.targetWorkspace));
 
             if (!inputXmlName.IsEmpty())
             {
@@ -227,7 +227,7 @@ namespace RALRARIX.VfrGpTools.Tools
                 }
 
                 // test pripony
-                if (Path.GetExtension(fileRealName) != ".xml")
+                if (Path.GetExtension(fileRealName).ToLowerInvariant() != ".xml")
                     Messages.ReplaceWarning((int)sc_parametersName.inputXmlFile, String.Format("VAROVANI: Soubor {0} nemá příponu XML", fileRealName));
 
                 String vfrFileType = ToolsHelper.GetVfrFileType(fileRealName);
@@ -300,7 +300,7 @@ namespace RALRARIX.VfrGpTools.Tools
                     var targetWSPValue = (IGPParameter)paramvalues.get_Element((int)sc_parametersName.targetWorkspace);
                     String targetWSName = m_GPUtilities.UnpackGPValue(targetWSPValue).GetAsText();
 
-                    var skipInvalidFeaturesParam = (IGPParameter3)m_Parameters.get_Element((int)sc_parametersName.skipInvalidFeatures);
+                    var skipInvalidFeaturesParam = (IGPParameter3)paramvalues.get_Element((int)sc_parametersName.skipInvalidFeatures);
                     var skipInvalidFeatures = (m_GPUtilities.UnpackGPValue(skipInvalidFeaturesParam) as IGPBoolean).Value;
 
                     var calcFtsFeatParam = (IGPParameter3)m_Parameters.get_Element((int)sc_parametersName.calcFtsFields);

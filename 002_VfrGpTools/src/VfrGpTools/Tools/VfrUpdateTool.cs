@@ -271,10 +271,10 @@ namespace RALRARIX.VfrGpTools.Tools
 
         public void UpdateMessages(IArray paramvalues, IGPEnvironmentManager pEnvMgr, IGPMessages Messages)
         {
-            var p_inputXml = m_GPUtilities.UnpackGPValue(m_Parameters.Element[(int)sc_parametersName.inputXmlFile]);
-            var p_targetGDB = m_GPUtilities.UnpackGPValue(m_Parameters.Element[(int)sc_parametersName.targetWorkspace]);
-            var p_scratch = m_GPUtilities.UnpackGPValue(m_Parameters.Element[(int)sc_parametersName.scratchFolder]);
-            var p_updbackup = (IGPParameter3)m_Parameters.Element[(int)sc_parametersName.updateBackup];
+            var p_inputXml = m_GPUtilities.UnpackGPValue(paramvalues.Element[(int)sc_parametersName.inputXmlFile]);
+            var p_targetGDB = m_GPUtilities.UnpackGPValue(paramvalues.Element[(int)sc_parametersName.targetWorkspace]);
+            var p_scratch = m_GPUtilities.UnpackGPValue(paramvalues.Element[(int)sc_parametersName.scratchFolder]);
+            var p_updbackup = (IGPParameter3)paramvalues.Element[(int)sc_parametersName.updateBackup];
             var v_updbackup = (m_GPUtilities.UnpackGPValue(p_updbackup) as IGPBoolean).Value;
 
             if (!p_inputXml.IsEmpty())
@@ -288,7 +288,7 @@ namespace RALRARIX.VfrGpTools.Tools
                     return;
                 }
 
-                if (Path.GetExtension(inputXmlFileName) != ".xml")
+                if (Path.GetExtension(inputXmlFileName).ToLowerInvariant() != ".xml")
                 {
                     Messages.ReplaceWarning((int)sc_parametersName.inputXmlFile, string.Format("VAROVANi: Soubor {0} nemá příponu XML", inputXmlFileName));
                 }
@@ -400,15 +400,15 @@ namespace RALRARIX.VfrGpTools.Tools
                 string scratchFolderName = m_GPUtilities.UnpackGPValue(scratchFolderParam).GetAsText();
 
                 // update backup boolean
-                IGPParameter3 p_updbackup = (IGPParameter3)m_Parameters.Element[(int)sc_parametersName.updateBackup];
+                IGPParameter3 p_updbackup = (IGPParameter3)paramvalues.Element[(int)sc_parametersName.updateBackup];
                 bool updateBackup = (m_GPUtilities.UnpackGPValue(p_updbackup) as IGPBoolean).Value;
 
                 // skip invalid features boolean
-                IGPParameter3 p_skipInvalidFeatures = (IGPParameter3)m_Parameters.Element[(int)sc_parametersName.skipInvalidFeatures];
+                IGPParameter3 p_skipInvalidFeatures = (IGPParameter3)paramvalues.Element[(int)sc_parametersName.skipInvalidFeatures];
                 bool skipInvalidFeatures = (m_GPUtilities.UnpackGPValue(p_skipInvalidFeatures) as IGPBoolean).Value;
 
                 // Check target gdb attributes
-                IGPParameter3 p_checkAttribs = (IGPParameter3)m_Parameters.Element[(int)sc_parametersName.checkAttribsGdb];
+                IGPParameter3 p_checkAttribs = (IGPParameter3)paramvalues.Element[(int)sc_parametersName.checkAttribsGdb];
                 var checkAttribs = (m_GPUtilities.UnpackGPValue(p_checkAttribs) as IGPBoolean).Value;
 
                 var vfrFileDate = ToolsHelper.GetVfrDateFromFileName(inputXmlFileName);
