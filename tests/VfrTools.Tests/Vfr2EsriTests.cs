@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using ESRI.ArcGIS.DataSourcesGDB;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
+using RALRARIX.DotNet2Esri.Helpers;
 using RALRARIX.Vfr2Esri;
 using RALRARIX.Vfr2Esri.FtsFields;
 using Xunit;
@@ -180,6 +182,20 @@ namespace VfrTools.Tests
             Assert.IsType<DBNull>(Value(Rows(Gdb, "AdresniMisto", "Kod = 27015007").Single(), "Adresa"));
         }
 
+        [Theory]
+        [InlineData("<vf:Parcely/>")]
+        [InlineData("<vf:Parcely></vf:Parcely>")]
+        public void ImportPassesOverABlockWithoutFeatures(string emptyBlock)
+        {
+            string file = Path.Combine(_dir, OB);
+            System.IO.File.WriteAllText(file, Regex.Replace(System.IO.File.ReadAllText(TestData.File(OB)), "<vf:Parcely>.*</vf:Parcely>", emptyBlock, RegexOptions.Singleline));
+
+            new Vfr2EsriManager(Gdb, VfrOperationTypeEnum.Import).Execute(file, DateOf(OB), false, false, false, false, _dir);
+
+            Assert.Empty(Rows(Gdb, "Parcela"));
+            Assert.Equal(4, Rows(Gdb, "StavebniObjekt").Count);
+        }
+
         [Fact]
         public void AlreadyImportedChecksAnswerFromStateAndElectionFiles()
         {
@@ -195,6 +211,7 @@ namespace VfrTools.Tests
             var vo = new Vfr2EsriManager(Gdb, VfrOperationTypeEnum.Import);
             vo.Execute(TestData.File("20261130_ST_UVOH.xml"), new DateTime(2026, 12, 5), false, false, false, false, "");
             Assert.True(vo.VolebniOkrskyAlreadyImported());
+            Assert.False(EsriWorkspaceHelper.CheckIfDatasetEmpty(Dataset(Gdb, "VolebniOkrsek")));
             Assert.Equal(new DateTime(2026, 11, 30), vo.GetLastUpdateDate());
 
             var counts = new Dictionary<string, int> { { "Stat", 1 }, { "RegionSoudrznosti", 2 }, { "Vusc", 2 }, { "Okres", 2 }, { "Orp", 2 }, { "Pou", 2 },

@@ -196,6 +196,11 @@ namespace RALRARIX.Vfr2Esri
                             }
 
                             var vfrFeaturesSet = DeserializeVfrFeatures(reader, childElementName);
+                            if (vfrFeaturesSet.Count == 0)
+                            {
+                                reader.Read();
+                                continue;
+                            }
                             string geomLogFolder = string.Empty;
 
                             // Příprava adresáře pro loggování možných neshod formátů geometrie při imporu do zálohy Gdb
@@ -309,7 +314,7 @@ namespace RALRARIX.Vfr2Esri
         /// </summary>
         public bool VolebniOkrskyAlreadyImported()
         {
-            return DotNet2Esri.EsriWorkspace.CheckIfDatasetEmpty("VolebniOkrsek");
+            return !DotNet2Esri.EsriWorkspace.CheckIfDatasetEmpty("VolebniOkrsek");
         }
 
         /// <summary>
@@ -388,7 +393,7 @@ namespace RALRARIX.Vfr2Esri
                 }
                 catch (Exception e)
                 {
-                    _logger.Fatal("Pri deserializaci prvku typu {0} doslo k chybe: {1}", vfrFeature.GetType(), e.ToString());
+                    _logger.Fatal("Pri deserializaci prvku typu {0} doslo k chybe: {1}", (object)vfrFeature?.GetType() ?? childElementName, e.ToString());
                     throw;
                 }
             }

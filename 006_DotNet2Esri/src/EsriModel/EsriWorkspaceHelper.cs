@@ -168,7 +168,7 @@ namespace RALRARIX.DotNet2Esri.Helpers
         {
           IDataset ds = GetDatasetByName(workspace, dsName, esriDatasetType.esriDTAny);
 
-          if ((ds as IFeatureClass).ShapeType == geomType)
+          if ((ds as IFeatureClass)?.ShapeType == geomType)
           {
             dataset = ds;
           }
@@ -258,7 +258,9 @@ namespace RALRARIX.DotNet2Esri.Helpers
           
         queryFilter.SubFields = idFieldName;
 
+        using ComReleaser comReleaser = new ComReleaser();
         ICursor cursor = ((ITable)dataset).Search(queryFilter, true);
+        comReleaser.ManageLifetime(cursor);
 
         IRow row = null;
 
@@ -683,11 +685,11 @@ namespace RALRARIX.DotNet2Esri.Helpers
 
         if (cursor.NextRow() != null)
         {
-          return true;
+          return false;
         }
         else
         {
-          return false;
+          return true;
         }
       }
     }
@@ -805,6 +807,8 @@ namespace RALRARIX.DotNet2Esri.Helpers
           }
 
           insertCursor.Flush();
+          targetFCL.LoadOnlyMode = false;
+          targetSL.ChangeSchemaLock(esriSchemaLock.esriSharedSchemaLock);
         }
       }
     }

@@ -43,7 +43,7 @@ namespace RALRARIX.DotNet2Esri.Workspace
         protected override void CreateDataset(EsriDatasetDef esriDatasetDef)
         {
             //Trida typu prvku uz existuje
-            if (EsriWorkspaceHelper.GetDatasetByName(this.Workspace, esriDatasetDef.DatasetName, ESRI.ArcGIS.Geodatabase.esriDatasetType.esriDTAny) != null)
+            if (EsriWorkspaceHelper.GetDatasetByName(this.Workspace, EsriWorkspaceHelper.GetBackupDatasetName(esriDatasetDef.DatasetName, "Insert"), ESRI.ArcGIS.Geodatabase.esriDatasetType.esriDTAny) != null)
                 return;
 
             string originalName = esriDatasetDef.DatasetName;

@@ -221,7 +221,7 @@ namespace RALRARIX.DotNet2Esri.Workspace
                                                 && relations.ContainsKey(foreignOutputName)
                                                 && relations[foreignOutputName] != primaryOutputTableName)
                                         )
-                                        relations.Add(primaryOutputTableName, foreignOutputName);
+                                        relations[primaryOutputTableName] = foreignOutputName;
                                 }
                             }
 
@@ -414,7 +414,7 @@ namespace RALRARIX.DotNet2Esri.Workspace
             if (dataset == null)
             {
                 _logger.Warn("Nepodarilo se nalezt dataset {0}, nelze overit, zda je prazdny.", datasetName);
-                return false;
+                return true;
             }
 
             return EsriWorkspaceHelper.CheckIfDatasetEmpty(dataset);
@@ -449,6 +449,7 @@ namespace RALRARIX.DotNet2Esri.Workspace
             catch (Exception e)
             {
                 _logger.Warn("Pri zjistovani, zda jsou v cili vypoctena FTS pole, doslo k chybe, aktualizace FTS poli bude vynechana. Chyba: {0}", e.ToString());
+                ftsFieldDefsToCalc.Clear();
             }
 
             return ftsFieldDefsToCalc;

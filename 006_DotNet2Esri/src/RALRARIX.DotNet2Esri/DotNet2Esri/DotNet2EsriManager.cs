@@ -169,7 +169,7 @@ namespace RALRARIX.DotNet2Esri
             {
 
                 //metadata INSERT a UPDATE spolecne
-                Dictionary<string, List<long>> metadataInsertUpdate = _completeInsertMetadata;
+                Dictionary<string, List<long>> metadataInsertUpdate = _completeInsertMetadata.ToDictionary(m => m.Key, m => new List<long>(m.Value));
                 foreach (string dataset in _completeUpdateMetadata.Keys)
                 {
                     if (metadataInsertUpdate.Keys.Contains(dataset))
@@ -415,7 +415,7 @@ namespace RALRARIX.DotNet2Esri
                         //do kontroly pouze prvky, ktere nebyly puvodne urceny pro insert dane tridy atributy
                         List<IGdbFeature> featuresInsertCandidatesX = featuresInsertCandidates.Except(featuresInsert).ToList();
                         List<long> featsSuccessfulSpatialCheck = DoSpatialCheck(featuresInsertCandidatesX, spCheck);
-                        if (featsSuccessfulSpatialCheck.Count > 0)
+                        if (featsSuccessfulSpatialCheck != null && featsSuccessfulSpatialCheck.Count > 0)
                         {
                             featuresIdsInsert.AddRange(featsSuccessfulSpatialCheck);
                         }
@@ -423,7 +423,8 @@ namespace RALRARIX.DotNet2Esri
                     else if (spCheck.CheckMethod.ToUpper() == CheckMethodEnum.VALIDATE.ToString().ToUpper())
                     {
                         List<long> featInsertByValidateMethod = DoSpatialCheck(featuresInsert, spCheck);
-                        featuresIdsInsert = featInsertByValidateMethod;
+                        if (featInsertByValidateMethod != null)
+                            featuresIdsInsert = featuresIdsInsert.Except(featuresInsert.Select(f => f.GetPrimaryKeyValue())).Union(featInsertByValidateMethod).ToList();
                     }
                 }
                 _logger.Trace("Pocet prvku pro INSERT po prostorove kontrole {0}: {1}.", spCheck.CheckMethod.ToUpper(), featuresIdsInsert.Count);
@@ -447,7 +448,7 @@ namespace RALRARIX.DotNet2Esri
                 if (foreignKeyFieldName == String.Empty)
                 {
                     _logger.Warn("Nepodarilo se provest kontrolu prvku pro INSERT, nebylo nalezeno pole s cizim klicem nadrazeneho prvku.");
-                    break;
+                    continue;
                 }
                 //zjisteni vsech id z nadrazeneho prvku
                 List<long> parentCheckIds = featuresInsertCandidates.Select(f => Convert.ToInt64(f.GetFieldValue(foreignKeyFieldName))).ToList();
@@ -636,7 +637,7 @@ namespace RALRARIX.DotNet2Esri
                         object objGeom = feature.GetFieldValue(geomField.Name);
                         if(objGeom == null)
                         {
-                            break;
+                            continue;
                         }
                         IGeometry geomToCheck = _geometryConverter.ToEsriGeometry(objGeom);
                         //pokud je kontejnment, zajimaji me pouze polygony
@@ -664,6 +665,7 @@ namespace RALRARIX.DotNet2Esri
             catch(Exception e)
             {
                 _logger.Error("Pri prostorove kontrole doslo k chybe, kontrola bude vynechana. \nChyba: {0}.", e.ToString());
+                featuresIdsInRel = null;
             }
 
             return featuresIdsInRel;

@@ -91,19 +91,27 @@ namespace RALRARIX.DotNet2Esri.EsriGdbWorkers
          
             IRelationshipClass relClass = null;
 
-            while ((relClass = rcEnumerator.Next()) != null)
+            try
             {
-                _logger.Debug("Docasne odstranuji relacni tridu {0} z duvodu korektniho prubehu aktualizace...", (relClass as IDataset).Name);
+                while ((relClass = rcEnumerator.Next()) != null)
+                {
+                    _logger.Debug("Docasne odstranuji relacni tridu {0} z duvodu korektniho prubehu aktualizace...", (relClass as IDataset).Name);
 
-                if (relClass.Cardinality != esriRelCardinality.esriRelCardinalityManyToMany)
-                {
-                    (relClass as IDataset).Delete();
-                    deletedRelClasses.Add(relClass);
+                    if (relClass.Cardinality != esriRelCardinality.esriRelCardinalityManyToMany)
+                    {
+                        (relClass as IDataset).Delete();
+                        deletedRelClasses.Add(relClass);
+                    }
+                    else
+                    {
+                        _logger.Warn("Relacni tridu {0} nelze docasne odstranit, protoze je typu M:N.", (relClass as IDataset).Name);
+                    }
                 }
-                else
-                {
-                    _logger.Warn("Relacni tridu {0} nelze docasne odstranit, protoze je typu M:N.", (relClass as IDataset).Name);
-                }
+            }
+            catch (Exception)
+            {
+                CreateRelClasses(deletedRelClasses);
+                throw;
             }
             return deletedRelClasses;
         }

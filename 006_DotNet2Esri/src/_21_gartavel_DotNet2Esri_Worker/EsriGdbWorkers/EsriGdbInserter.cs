@@ -229,6 +229,11 @@ namespace RALRARIX.DotNet2Esri.EsriGdbWorkers
                 if (featureCursor != null)
                 {
                     featureCursor.Flush();
+                    if (_isBackupWorkspace)
+                    {
+                        ((IFeatureClassLoad)featureClass).LoadOnlyMode = false;
+                        ((ISchemaLock)featureClass).ChangeSchemaLock(esriSchemaLock.esriSharedSchemaLock);
+                    }
                 }
                 else
                 {

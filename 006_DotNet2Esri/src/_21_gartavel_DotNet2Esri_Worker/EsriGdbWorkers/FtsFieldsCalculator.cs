@@ -171,6 +171,8 @@ namespace RALRARIX.DotNet2Esri.FtsFields
                     while ((currentRow = cursor.NextRow()) != null)
                     {
                         long id = Convert.ToInt64(currentRow.get_Value(idIdx));
+                        if (!fieldValsForCalc.ContainsKey(id))
+                            continue;
                         string newVal = _ftsFieldCalcDef.CalcFieldValue(fieldValsForCalc[id]);
 
                         currentRow.set_Value(ftsFieldIdx, newVal);
