@@ -18,8 +18,9 @@ namespace RALRARIX.VFR.Xml2DotNet.Helpers
         /// <returns>Elementy jako XElement</returns>
         public static IEnumerable<XElement> SimpleStreamAxis(this XmlReader reader, string elementName)
         {
+            int depth = reader.ReadState == ReadState.Initial ? -1 : reader.Depth;
             reader.Read();
-            while (!reader.EOF && reader.ReadState == ReadState.Interactive)
+            while (!reader.EOF && reader.ReadState == ReadState.Interactive && reader.Depth > depth)
             {
                 if (reader.NodeType == XmlNodeType.Element && reader.Name == elementName)
                 {
