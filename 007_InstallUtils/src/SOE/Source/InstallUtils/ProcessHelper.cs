@@ -39,7 +39,10 @@ namespace RALRARIX.InstallUtils
                 _process.BeginOutputReadLine();
                 _process.BeginErrorReadLine();
                 if (!_process.WaitForExit(waitTime))
+                {
+                    _process.Kill();
                     throw new Exception(string.Format("{0} failed. Process timed out.", processName));
+                }
                 _process.WaitForExit();
                 if (_process.ExitCode != 0)
                 {
