@@ -170,9 +170,9 @@ namespace RALRARIX.GdbFeature
         public static string GetFeatureName(Type vfrFeatureType)
         {
             string name = string.Empty;
-            var lss = vfrFeatureType.GetCustomAttributes(typeof(FeatureNameAttribute), true).ToList();
-            if (lss.Count > 0)
-                name = ((FeatureNameAttribute)lss[0]).Name;
+            var attributes = vfrFeatureType.GetCustomAttributes(typeof(FeatureNameAttribute), true).ToList();
+            if (attributes.Count > 0)
+                name = ((FeatureNameAttribute)attributes[0]).Name;
 
             return name;
         }
@@ -180,9 +180,9 @@ namespace RALRARIX.GdbFeature
         public static string GetFeatureCode(Type vfrFeatureType)
         {
             string code = string.Empty;
-            var lss = vfrFeatureType.GetCustomAttributes(typeof(FeatureNameAttribute), true).ToList();
-            if (lss.Count > 0)
-                code = ((FeatureNameAttribute)lss[0]).Code;
+            var attributes = vfrFeatureType.GetCustomAttributes(typeof(FeatureNameAttribute), true).ToList();
+            if (attributes.Count > 0)
+                code = ((FeatureNameAttribute)attributes[0]).Code;
 
             return code;
         }
