@@ -151,7 +151,6 @@ namespace RALRARIX.GdbFeature
             {
                 foreach (var attr in fkProp.GetCustomAttributes(typeof(ForeignKeyAttribute), true))
                 {
-                    var foreignKeyAttribute = (ForeignKeyAttribute)attr;
                     fieldNames.Add(fkProp.Name);
                 }
             }
