@@ -30,8 +30,7 @@ namespace RALRARIX.Vfr2Esri
         StavovyUkaz = Import,
         FullDownloadAndImport = Import,
         ZmenovaVeta = Update,
-        AdditionalUpdate = Update,
-        Fin = Update
+        AdditionalUpdate = Update
     }
 
     public class Vfr2EsriManager

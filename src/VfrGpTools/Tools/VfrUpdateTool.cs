@@ -37,7 +37,7 @@ namespace RALRARIX.VfrGpTools.Tools
         #region Private Fields
 
             private static Logger _logger = LogManager.GetCurrentClassLogger();
-            private const VfrOperationTypeEnum VFROPTYPE = VfrOperationTypeEnum.Fin;
+            private const VfrOperationTypeEnum VFROPTYPE = VfrOperationTypeEnum.Update;
             private IArray m_Parameters;
             private IGPUtilities m_GPUtilities;
             private Dictionary<int,string> sc_parametersDict = new Dictionary<int, string>()
@@ -293,7 +293,7 @@ namespace RALRARIX.VfrGpTools.Tools
                     Messages.ReplaceWarning((int)sc_parametersName.inputXmlFile, string.Format("VAROVANi: Soubor {0} nemá příponu XML", inputXmlFileName));
                 }
 
-                // Check the file type. Currently supporting only Fin files.
+                // Check the file type. Currently supporting only Update files.
                 var vfrFileOperation = ToolsHelper.GetVfrFileType(inputXmlFileName);
                 if (string.IsNullOrEmpty(vfrFileOperation))
                 {
@@ -302,13 +302,13 @@ namespace RALRARIX.VfrGpTools.Tools
                     return;
                 }
 
-                if (!ToolsHelper.SupportedVfrFileTypes[VfrOperationTypeEnum.Fin].Contains(vfrFileOperation))
+                if (!ToolsHelper.SupportedVfrFileTypes[VfrOperationTypeEnum.Update].Contains(vfrFileOperation))
                 {
                     Messages.ReplaceError((int)sc_parametersName.inputXmlFile, 
                                           9999, 
                                           string.Format("CHYBA: Soubor typu {0} není nástrojem podporován. Podporované soubory: {1}.", 
                                                         vfrFileOperation, 
-                                                        string.Join(", ", ToolsHelper.SupportedVfrFileTypes[VfrOperationTypeEnum.Fin].ToArray())));
+                                                        string.Join(", ", ToolsHelper.SupportedVfrFileTypes[VfrOperationTypeEnum.Update].ToArray())));
                     return;
                 }
 
@@ -414,7 +414,7 @@ namespace RALRARIX.VfrGpTools.Tools
                 var vfrFileDate = ToolsHelper.GetVfrDateFromFileName(inputXmlFileName);
 
                 // Vfr2Esri Manager
-                Vfr2EsriManager v2e = new Vfr2EsriManager(targetGdbName, VfrOperationTypeEnum.Fin);
+                Vfr2EsriManager v2e = new Vfr2EsriManager(targetGdbName, VfrOperationTypeEnum.Update);
 
                 var previousVfrFileName = ToolsHelper.GetPreviousVfrFileName(inputXmlFileName);
 	            
