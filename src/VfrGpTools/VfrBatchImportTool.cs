@@ -257,17 +257,17 @@ namespace RALRARIX.VfrGpTools
                 folderForVfrFileParam.Category = CATEGORY_XML;
                 parameters.Add(folderForVfrFileParam);
 
-                IGPParameterEdit3 parameterOutput2 = new GPParameterClass();
-                parameterOutput2.DataType = new DEWorkspaceTypeClass();
-                parameterOutput2.Value = new DEWorkspaceClass();
-                parameterOutput2.Direction = esriGPParameterDirection.esriGPParameterDirectionOutput;
-                parameterOutput2.DisplayName = "Výsledná souborová geodatabáze";
-                parameterOutput2.Name = sc_parametersDict[(int)sc_parametersName.outputWorkspace];
-                parameterOutput2.ParameterType = esriGPParameterType.esriGPParameterTypeDerived;
+                IGPParameterEdit3 outputWorkspaceParam = new GPParameterClass();
+                outputWorkspaceParam.DataType = new DEWorkspaceTypeClass();
+                outputWorkspaceParam.Value = new DEWorkspaceClass();
+                outputWorkspaceParam.Direction = esriGPParameterDirection.esriGPParameterDirectionOutput;
+                outputWorkspaceParam.DisplayName = "Výsledná souborová geodatabáze";
+                outputWorkspaceParam.Name = sc_parametersDict[(int)sc_parametersName.outputWorkspace];
+                outputWorkspaceParam.ParameterType = esriGPParameterType.esriGPParameterTypeDerived;
 
 
-                parameterOutput2.AddDependency(sc_parametersDict[(int)sc_parametersName.targetWorkspace]);
-                parameters.Add(parameterOutput2);
+                outputWorkspaceParam.AddDependency(sc_parametersDict[(int)sc_parametersName.targetWorkspace]);
+                parameters.Add(outputWorkspaceParam);
 
                 return parameters;
             }
@@ -331,8 +331,8 @@ namespace RALRARIX.VfrGpTools
             ((IGPParameterEdit3)m_Parameters.get_Element((int)sc_parametersName.folderForVfrFiles)).Enabled = (m_GPUtilities.UnpackGPValue(keepVfrFilesParameter) as IGPBoolean).Value;
 
             IGPValue outputInputWorkspace = m_GPUtilities.UnpackGPValue((IGPParameter)m_Parameters.get_Element((int)sc_parametersName.targetWorkspace));
-            IGPParameter3 geodatabaseParameterOutput2 = ((IGPParameter3)m_Parameters.get_Element((int)sc_parametersName.outputWorkspace));
-            m_GPUtilities.PackGPValue(outputInputWorkspace, geodatabaseParameterOutput2);
+            IGPParameter3 outputWorkspaceParam = ((IGPParameter3)m_Parameters.get_Element((int)sc_parametersName.outputWorkspace));
+            m_GPUtilities.PackGPValue(outputInputWorkspace, outputWorkspaceParam);
         }
 
         /// <summary>
@@ -342,7 +342,7 @@ namespace RALRARIX.VfrGpTools
         {
             IGPValue inputFile = m_GPUtilities.UnpackGPValue((IGPParameter)paramvalues.get_Element((int)sc_parametersName.inputFile));
             IGPValue inputWorkspace = m_GPUtilities.UnpackGPValue((IGPParameter)paramvalues.get_Element((int)sc_parametersName.targetWorkspace));
-            IGPValue inputWorkspaceScrath = m_GPUtilities.UnpackGPValue((IGPParameter)paramvalues.get_Element((int)sc_parametersName.scratchFolder));
+            IGPValue inputWorkspaceScratch = m_GPUtilities.UnpackGPValue((IGPParameter)paramvalues.get_Element((int)sc_parametersName.scratchFolder));
             IGPValue inputDate = m_GPUtilities.UnpackGPValue((IGPParameter)paramvalues.get_Element((int)sc_parametersName.updateDate));
             IGPParameter3 updateVfrParameter3 = ((IGPParameter3)m_Parameters.get_Element((int)sc_parametersName.update));
             IGPParameter3 backupParameter3 = ((IGPParameter3)paramvalues.get_Element((int)sc_parametersName.updateBackup));
@@ -405,9 +405,9 @@ namespace RALRARIX.VfrGpTools
                     }
 
 
-                    if (!inputWorkspaceScrath.IsEmpty())
+                    if (!inputWorkspaceScratch.IsEmpty())
                     {
-                        string sPath = inputWorkspaceScrath.GetAsText();
+                        string sPath = inputWorkspaceScratch.GetAsText();
                         if (!ToolsHelper.IsValidDirectory(sPath))
                         {
                             Messages.ReplaceError(2, 9999, "CHYBA: " + sPath + " neni platny adresar!");
@@ -441,9 +441,9 @@ namespace RALRARIX.VfrGpTools
         {
             var pathToFolder = Config.ConfigFile.folderForVfrFiles;
             var keepVfrFiles = Config.ConfigFile.KeepVfrFiles;
-            bool isCancelled = true;
+            bool showProgressor = true;
             IStepProgressor stepPro = null;
-            var logger = new Logging.GpLogHandler(gpMessages);
+            var logHandler = new Logging.GpLogHandler(gpMessages);
             var failed = new List<string>();
             char[] trimExtension = { '_', 'U', 'K', 'S', 'H', '.', 'x', 'm', 'l' };
             bool doUpdate = false;
@@ -451,7 +451,7 @@ namespace RALRARIX.VfrGpTools
             {
                 if (trackCancel == null)
                 {
-                    isCancelled = false;
+                    showProgressor = false;
                 }
                 else
                 {
@@ -500,16 +500,16 @@ namespace RALRARIX.VfrGpTools
                 bool buildFtsFields = (m_GPUtilities.UnpackGPValue(buildFtsFieldsParameter3) as IGPBoolean).Value;
 
                 IGPParameter3 keepVfrFilesParameter3 = ((IGPParameter3)paramvalues.get_Element((int)sc_parametersName.keepVfrFiles));
-                var keepVfrFilesOld = (m_GPUtilities.UnpackGPValue(keepVfrFilesParameter3) as IGPBoolean).Value;
+                var keepVfrFilesParamValue = (m_GPUtilities.UnpackGPValue(keepVfrFilesParameter3) as IGPBoolean).Value;
 
                 // если обновление то
                 // если указано скачивать и сохранять, то ставим флаг о сохранении файлов
                 // и считываем имя папки если она указана
                 if (doUpdate)
                 {
-                    if (keepVfrFilesOld)
+                    if (keepVfrFilesParamValue)
                     {
-                        keepVfrFiles = keepVfrFilesOld;
+                        keepVfrFiles = keepVfrFilesParamValue;
                         IGPParameterEdit3 folderForVfrFileParam = ((IGPParameterEdit3)paramvalues.get_Element((int)sc_parametersName.folderForVfrFiles));
                         IGPValue folderForVfrFilesValue = m_GPUtilities.UnpackGPValue(folderForVfrFileParam);
                         if (null != folderForVfrFilesValue)
@@ -659,7 +659,7 @@ namespace RALRARIX.VfrGpTools
             }
             finally
             {
-                if (isCancelled)
+                if (showProgressor)
                     stepPro.Hide();
 
                 if (failed.Count > 0)
