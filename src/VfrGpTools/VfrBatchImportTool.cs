@@ -357,13 +357,13 @@ namespace RALRARIX.VfrGpTools
                 //esli fajl ne sushestvuet
                 if (!File.Exists(sFile))
                 {
-                    Messages.ReplaceError(0, 9999, "CHYBA: Soubor " + sFile + " neexistuje!");
+                    Messages.ReplaceError((int)sc_parametersName.inputFile, 9999, "CHYBA: Soubor " + sFile + " neexistuje!");
                     return;
                 }
 
                 if (Path.GetExtension(sFile).ToLowerInvariant() != ".txt")
                 {
-                    Messages.ReplaceWarning(0, "VAROVANI: Soubor " + sFile + " nemá příponu TXT");
+                    Messages.ReplaceWarning((int)sc_parametersName.inputFile, "VAROVANI: Soubor " + sFile + " nemá příponu TXT");
                 }
 
                 if (!inputWorkspace.IsEmpty())
@@ -372,7 +372,7 @@ namespace RALRARIX.VfrGpTools
                     //esli fajl ne geodatabaze
                     if (!ToolsHelper.IsValidFGDBWorkspace(sGeodatabase) && !ToolsHelper.IsValidSDEWorkspace(sGeodatabase))
                     {
-                        Messages.ReplaceError(1, 9999, "CHYBA: " + sGeodatabase + " neni geodatabaze!");
+                        Messages.ReplaceError((int)sc_parametersName.targetWorkspace, 9999, "CHYBA: " + sGeodatabase + " neni geodatabaze!");
                         return;
                     }
 
@@ -410,7 +410,7 @@ namespace RALRARIX.VfrGpTools
                         string sPath = inputWorkspaceScratch.GetAsText();
                         if (!ToolsHelper.IsValidDirectory(sPath))
                         {
-                            Messages.ReplaceError(2, 9999, "CHYBA: " + sPath + " neni platny adresar!");
+                            Messages.ReplaceError((int)sc_parametersName.scratchFolder, 9999, "CHYBA: " + sPath + " neni platny adresar!");
                             return;
                         }
                     }
