@@ -272,25 +272,25 @@ namespace RALRARIX.VfrGpTools
         {
             m_Parameters = paramvalues;
 
-            var param1 = (IGPParameterEdit3) m_Parameters.get_Element((int) sc_parametersName.scratchFolder);
-            IGPValue value = m_GPUtilities.UnpackGPValue(param1);
+            var scratchParam = (IGPParameterEdit3) m_Parameters.get_Element((int) sc_parametersName.scratchFolder);
+            IGPValue scratchValue = m_GPUtilities.UnpackGPValue(scratchParam);
             string scratchWorkspace = pEnvMgr.FindEnvironment("scratchWorkspace").Value.GetAsText();
             if (!scratchWorkspace.IsValidDirectory())
             {
-                param1.Enabled = true;
+                scratchParam.Enabled = true;
             }
             else
             {
-                ((IDataElement) value).CatalogPath = scratchWorkspace;
-                param1.Enabled = false;
+                ((IDataElement) scratchValue).CatalogPath = scratchWorkspace;
+                scratchParam.Enabled = false;
             }
             IGPParameter3 keepVfr = m_Parameters.get_Element((int) sc_parametersName.keepVfrFiles) as IGPParameter3;
             ((IGPParameterEdit3) m_Parameters.get_Element((int) sc_parametersName.folderForVfrFiles)).Enabled =
                 ((IGPBoolean) m_GPUtilities.UnpackGPValue(keepVfr)).Value;
 
-            IGPValue value0 = m_GPUtilities.UnpackGPValue(m_Parameters.get_Element((int) sc_parametersName.targetWorkspace) as IGPParameter);
-            var par0 = m_Parameters.get_Element((int) sc_parametersName.outputWorkspace) as IGPParameter3;
-            m_GPUtilities.PackGPValue(value0, par0);
+            IGPValue targetWorkspaceValue = m_GPUtilities.UnpackGPValue(m_Parameters.get_Element((int) sc_parametersName.targetWorkspace) as IGPParameter);
+            var outputWorkspaceParam = m_Parameters.get_Element((int) sc_parametersName.outputWorkspace) as IGPParameter3;
+            m_GPUtilities.PackGPValue(targetWorkspaceValue, outputWorkspaceParam);
 
         }
 
@@ -420,7 +420,7 @@ namespace RALRARIX.VfrGpTools
 
                 // check attribs GDB
                 IGPParameter3 checkAttribsGdbParam = (IGPParameter3) paramvalues.get_Element((int) sc_parametersName.checkAttribsGdb);
-                bool chckAttribsGdbValue = ((IGPBoolean) m_GPUtilities.UnpackGPValue(checkAttribsGdbParam)).Value;
+                bool checkAttribsGdbValue = ((IGPBoolean) m_GPUtilities.UnpackGPValue(checkAttribsGdbParam)).Value;
 
                 // folder for VFR files
                 IGPParameter3 keepVfrParam = (IGPParameter3) paramvalues.get_Element((int) sc_parametersName.keepVfrFiles);
@@ -507,7 +507,7 @@ namespace RALRARIX.VfrGpTools
                                     return;
                                 }
 
-                                converter.Execute(vfrFilePath, date, false, chckAttribsGdbValue, writeSkipGeom, doBackup,
+                                converter.Execute(vfrFilePath, date, false, checkAttribsGdbValue, writeSkipGeom, doBackup,
                                     scratchFolder);
                                 lastValidVfrDate = date;
                                 if (keepVfrLocalFiles && !string.IsNullOrEmpty(vfrFolderPath))
