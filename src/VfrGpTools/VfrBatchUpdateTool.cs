@@ -436,7 +436,7 @@ namespace RALRARIX.VfrGpTools
                         string folderValue = folderForVfrFiles.GetAsText();
                         if (!string.IsNullOrEmpty(folderValue))
                         {
-                            vfrFolderPath = (string)folderValue;
+                            vfrFolderPath = folderValue;
                         }
                     }
                 }
@@ -489,7 +489,7 @@ namespace RALRARIX.VfrGpTools
 
                             string fileName = date.GetVfrFileNameZmenovy();
                             string vfrFilePath = Path.Combine(tempVfrPath, fileName);
-                            DateTime tmpCurrentDate = vfrFilePath.GetVfrDateFromFileName();
+                            vfrFilePath.GetVfrDateFromFileName();
 
                             if (ToolsHelper.DownloadVfrFile(fileName, vfrFilePath))
                             {
