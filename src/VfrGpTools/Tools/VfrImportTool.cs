@@ -164,7 +164,7 @@ namespace RALRARIX.VfrGpTools.Tools
                 //Data Type:DEWorkspaceType
                 outputPrm.DataType = new DEWorkspaceType();
                 //Value: DEWorkspace
-                outputPrm.Value = (IGPValue)new DEWorkspaceClass();
+                outputPrm.Value = new DEWorkspaceClass();
                 //Direction:Input/Output
                 outputPrm.Direction = esriGPParameterDirection.esriGPParameterDirectionOutput;
                 outputPrm.DisplayName = "Výsledná souborová geodatabáze";

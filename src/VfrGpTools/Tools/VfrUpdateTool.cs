@@ -92,7 +92,7 @@ namespace RALRARIX.VfrGpTools.Tools
 
                 IGPParameterEdit3 param = new GPParameterClass();
                 param.DataType = new DEFileTypeClass();
-                param.Value = new DEFileClass() as IGPValue;
+                param.Value = new DEFileClass();
                 param.Direction = esriGPParameterDirection.esriGPParameterDirectionInput;
                 param.DisplayName = "Vstupní XML soubor";
                 param.Name = sc_parametersDict[(int)sc_parametersName.inputXmlFile];
@@ -461,7 +461,7 @@ namespace RALRARIX.VfrGpTools.Tools
         {
             get
             {
-                IGPFunctionFactory functionFactory = new VfrToolsFactory() as IGPFunctionFactory;
+                IGPFunctionFactory functionFactory = new VfrToolsFactory();
                 return (IName)functionFactory.GetFunctionName(m_ToolName);
             }
         }
