@@ -148,7 +148,7 @@ namespace RALRARIX.VfrGpTools.Tools
                 {
                     fileName = inFile.Substring(lastIndex + 1, 8);
                 }
-                dateVfr = DateTime.ParseExact(fileName, DATE_TIME_FORMAT_VFRFILENAME, new CultureInfo("cs-CZ", true));
+                dateVfr = DateTime.ParseExact(fileName, DATE_TIME_FORMAT_VFRFILENAME, DATE_TIME_FORMAT_PROVIDER);
             }
             return dateVfr;
         }
