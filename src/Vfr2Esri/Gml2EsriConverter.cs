@@ -136,7 +136,7 @@ namespace RALRARIX.Vfr2Esri
                 LineStringType gmlLineString = curveMembers[i].Item as LineStringType;
                 if (gmlLineString != null)
                 {
-                    DirectPositionListType gmlPositionList = (gmlLineString.Items as object[])[0] as DirectPositionListType;
+                    DirectPositionListType gmlPositionList = gmlLineString.Items[0] as DirectPositionListType;
 
                     resultPolyline.AddSegmentCollection(GmlPosListToEsriPolyline(gmlPositionList.coords) as ISegmentCollection);
                 }
@@ -341,9 +341,9 @@ namespace RALRARIX.Vfr2Esri
             LinearRingType simpleRing = abstractRing.Item as LinearRingType;
             RingType complexRing = abstractRing.Item as RingType;
 
-            if ((simpleRing != null) && (simpleRing.Items as object[]) != null)
+            if ((simpleRing != null) && simpleRing.Items != null)
             {
-                DirectPositionListType PosList = (simpleRing.Items as object[])[0] as DirectPositionListType;
+                DirectPositionListType PosList = simpleRing.Items[0] as DirectPositionListType;
                 retRing = this.GmlPosListToEsriRing(PosList.coords);
                 return retRing;
             }
@@ -428,10 +428,10 @@ namespace RALRARIX.Vfr2Esri
         {
             ICircularArc esriCircularArc = new CircularArcClass();
 
-            if ((gmlCircle.Items as object[]) != null)
+            if (gmlCircle.Items != null)
             {
                 //<gml:Circle><gml:posList> obsahuje tri body kruznice.
-                DirectPositionListType posList = (gmlCircle.Items as object[])[0] as DirectPositionListType;
+                DirectPositionListType posList = gmlCircle.Items[0] as DirectPositionListType;
                 List<double[]> points = this.GmlPosListToPairsList(posList.coords);
 
                 if (points.Count != 3)
@@ -463,11 +463,11 @@ namespace RALRARIX.Vfr2Esri
         {
             List<ISegment> retSegs = new List<ISegment>();
 
-            if ((gmlArcString.Items as object[]) != null)
+            if (gmlArcString.Items != null)
             {
                 List<IPoint> ESRIPoints = new List<IPoint>();
 
-                DirectPositionListType coordLists = (gmlArcString.Items as object[])[0] as DirectPositionListType;
+                DirectPositionListType coordLists = gmlArcString.Items[0] as DirectPositionListType;
 
                 foreach (double[] dubPair in this.GmlPosListToPairsList(coordLists.coords))
                 {
@@ -499,7 +499,7 @@ namespace RALRARIX.Vfr2Esri
 
         private ISegmentCollection GmlLineStringToEsriSegmentCollection(LineStringType gmlLineString)
         {            
-            DirectPositionListType gmlPosList = (gmlLineString.Items as object[])[0] as DirectPositionListType;
+            DirectPositionListType gmlPosList = gmlLineString.Items[0] as DirectPositionListType;
 
             return this.GmlPosListToEsriPolyline(gmlPosList.coords) as ISegmentCollection;
         }
