@@ -170,7 +170,7 @@ namespace RALRARIX.Vfr2Esri
                 PolygonClass polygons = new PolygonClass();
                 ((ITopologicalOperator)polygons).ConstructUnion(geomCollected as IEnumGeometry);
 
-                retGeom = polygons as IGeometry;
+                retGeom = polygons;
             }
             else
             {
@@ -205,7 +205,7 @@ namespace RALRARIX.Vfr2Esri
                 }
             }
 
-            return polygon as IGeometry;
+            return polygon;
         }
 
         private ESRI.ArcGIS.Geometry.IGeometry GmlPosListToEsriRing(string posList)
@@ -225,7 +225,7 @@ namespace RALRARIX.Vfr2Esri
 
             esriRing.Close();
 
-            return (IGeometry)esriRing;
+            return esriRing;
         }
 
         private IPolyline5 GmlPosListToEsriPolyline(string coords)
@@ -343,9 +343,8 @@ namespace RALRARIX.Vfr2Esri
 
             if ((simpleRing != null) && simpleRing.Items != null)
             {
-                DirectPositionListType PosList = simpleRing.Items[0] as DirectPositionListType;
-                retRing = this.GmlPosListToEsriRing(PosList.coords);
-                return retRing;
+                DirectPositionListType posList = simpleRing.Items[0] as DirectPositionListType;
+                return this.GmlPosListToEsriRing(posList.coords);
             }
 
             /* Sample */
