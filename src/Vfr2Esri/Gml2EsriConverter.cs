@@ -98,11 +98,11 @@ namespace RALRARIX.Vfr2Esri
             IPoint esriPoint = new PointClass();
             string[] splittedCoordinates = gmlPoint.Item.coords.Split(' ');
 
-            double a, b;
-            if (double.TryParse(splittedCoordinates[0], NumberStyles.Float, CultureInfo.InvariantCulture, out a) && double.TryParse(splittedCoordinates[1], NumberStyles.Float, CultureInfo.InvariantCulture, out b))
+            double x, y;
+            if (double.TryParse(splittedCoordinates[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x) && double.TryParse(splittedCoordinates[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
             {
-                esriPoint.X = a;
-                esriPoint.Y = b;
+                esriPoint.X = x;
+                esriPoint.Y = y;
             }
             else
             {
@@ -167,10 +167,10 @@ namespace RALRARIX.Vfr2Esri
             //http://wiki.gis.com/wiki/index.php/ConstructUnion
             if (geomCollected.GeometryCount > 1)
             {
-                PolygonClass polygons = new PolygonClass();
-                ((ITopologicalOperator)polygons).ConstructUnion(geomCollected as IEnumGeometry);
+                PolygonClass unionPolygon = new PolygonClass();
+                ((ITopologicalOperator)unionPolygon).ConstructUnion(geomCollected as IEnumGeometry);
 
-                retGeom = polygons;
+                retGeom = unionPolygon;
             }
             else
             {
@@ -183,7 +183,7 @@ namespace RALRARIX.Vfr2Esri
         private ESRI.ArcGIS.Geometry.IGeometry GmlPolygonToEsriPolygon(PolygonType gmlPolygon)
         {
             IPolygon polygon = new PolygonClass();
-            IGeometryCollection polygonInteriors = polygon as IGeometryCollection;
+            IGeometryCollection polygonRings = polygon as IGeometryCollection;
             object missing, missing2;
 
             //Externals
@@ -191,7 +191,7 @@ namespace RALRARIX.Vfr2Esri
             {
                 missing = Type.Missing;
                 missing2 = Type.Missing;
-                polygonInteriors.AddGeometry(this.GmlAbstractRingToEsriRing(gmlPolygon.exterior, esriArcOrientation.esriArcClockwise), ref missing, ref missing2);
+                polygonRings.AddGeometry(this.GmlAbstractRingToEsriRing(gmlPolygon.exterior, esriArcOrientation.esriArcClockwise), ref missing, ref missing2);
             }
 
             //Interiors
@@ -201,7 +201,7 @@ namespace RALRARIX.Vfr2Esri
                 {
                     missing = Type.Missing;
                     missing2 = Type.Missing;
-                    polygonInteriors.AddGeometry(this.GmlAbstractRingToEsriRing(gmlInterior, esriArcOrientation.esriArcCounterClockwise), ref missing, ref missing2);
+                    polygonRings.AddGeometry(this.GmlAbstractRingToEsriRing(gmlInterior, esriArcOrientation.esriArcCounterClockwise), ref missing, ref missing2);
                 }
             }
 
@@ -395,10 +395,10 @@ namespace RALRARIX.Vfr2Esri
 
                     if (gmlCurve.segments.ItemsArcString != null)
                     {
-                        var gmlArcStirng = gmlCurve.segments.ItemsArcString[0];
-                        if (gmlArcStirng != null)
+                        var gmlArcString = gmlCurve.segments.ItemsArcString[0];
+                        if (gmlArcString != null)
                         {
-                            foreach (ISegment esriSegment in this.GmlArcStringToEsriCircularArcs(gmlArcStirng))
+                            foreach (ISegment esriSegment in this.GmlArcStringToEsriCircularArcs(gmlArcString))
                             {
                                 missing = Type.Missing;
                                 missing2 = Type.Missing;
@@ -442,16 +442,16 @@ namespace RALRARIX.Vfr2Esri
                 IPoint p2 = new PointClass() { X = points[1][0], Y = points[1][1] };
                 IPoint p3 = new PointClass() { X = points[2][0], Y = points[2][1] };
 
-                IConstructCircularArc where = esriCircularArc as IConstructCircularArc;
-                where.ConstructThreePoints(p1, p2, p3, true);
+                IConstructCircularArc arcConstruction = esriCircularArc as IConstructCircularArc;
+                arcConstruction.ConstructThreePoints(p1, p2, p3, true);
 
                 if (arcOrientation == esriArcOrientation.esriArcClockwise)
                 {
-                    where.ConstructCircle(esriCircularArc.CenterPoint, esriCircularArc.Radius, false);
+                    arcConstruction.ConstructCircle(esriCircularArc.CenterPoint, esriCircularArc.Radius, false);
                 }
                 else
                 {
-                    where.ConstructCircle(esriCircularArc.CenterPoint, esriCircularArc.Radius, true);
+                    arcConstruction.ConstructCircle(esriCircularArc.CenterPoint, esriCircularArc.Radius, true);
                 }
             }
 
