@@ -93,7 +93,7 @@ namespace RALRARIX.Vfr2Esri
         public Vfr2EsriManager(string destGdb, VfrOperationTypeEnum vfrOperationType)
         {
             // 1) Slovník vstupních atributů pro VFR transfery navázaný na deklarační třidu a prefix vstupního převodového souboru VFR;
-            //    jako hodnota je chápán název elementu souʂboru (včetně prefixu)
+            //    jako hodnota je chápán název elementu souboru (včetně prefixu)
             _vfrOperationType      = vfrOperationType;
             _xmlElementsDeserial   = new Dictionary<string, string>();
             _xmlElementsDeserial.Add("vf:Hlavicka",            "vf:Hlavicka");           // Známý problém - více typů…
@@ -186,7 +186,7 @@ namespace RALRARIX.Vfr2Esri
                             if (TrackCancel != null && !TrackCancel.Continue())
                                 throw new OperationCanceledException();
 
-                            if (Config.ConfigFile.FeatureClassesToSkip.Contains(childElementName.Replace("vf:", ""), StringComparer.OrdinalIgnoreCase))
+                            if (Config.ConfigFile.FeatureClassesToSkip.Contains(childElementName.Replace(VFR_NAME_PREFIX, ""), StringComparer.OrdinalIgnoreCase))
                             {
                                 reader.Read();
                                 _logger.Warn($"Vynechávám třídu prvků {childElementName}");
@@ -382,12 +382,10 @@ namespace RALRARIX.Vfr2Esri
                         serializer = new XmlSerializer(vfrFeature.GetType());
 
                     // 2) Načtení a deserializace jednotlivých prvků - v rámci iterace bloku prvků
-                    int idx = 0;
                     foreach(XElement state in xrSubtree.SimpleStreamAxis(childElementName))
                     {
                         vfrFeature = (IGdbFeature)serializer.Deserialize(state.CreateReader());
                         vfrFeatures.Add(vfrFeature);
-                        idx++;                       
                     }                    
                 }
                 catch (Exception e)
