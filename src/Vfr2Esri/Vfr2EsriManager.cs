@@ -126,8 +126,8 @@ namespace RALRARIX.Vfr2Esri
 
             // 3) Kontejnery pro domény
             List<IGdbDomainsContainer> domainContainers = new List<IGdbDomainsContainer>();
-            IGdbDomainsContainer vrfTypesDomainsCont = VfrDomainsContainer.Instance;   // Ty zde nebudou potřeba, ale je dobré je tu mít kvůli možným aktualizacím ciloveho GDB v budoucnosti. 
-            domainContainers.Add(vrfTypesDomainsCont);
+            IGdbDomainsContainer vfrTypesDomainsCont = VfrDomainsContainer.Instance;   // Ty zde nebudou potřeba, ale je dobré je tu mít kvůli možným aktualizacím ciloveho GDB v budoucnosti. 
+            domainContainers.Add(vfrTypesDomainsCont);
             IGdbDomainsContainer esriSysTypesDomainsCont = SysDomainsContainer.Instance;
             domainContainers.Add(esriSysTypesDomainsCont);
 
@@ -138,10 +138,10 @@ namespace RALRARIX.Vfr2Esri
             _importedFeatureTypes = new List<Type>();
 
             // 6) Třída pro dotahování geometrie z VFR zdroje a vkládání vs cíle
-            IGeometryConverter geomConver = new Gml2EsriConverter(); 
+            IGeometryConverter geomConverter = new Gml2EsriConverter(); 
 
             // 6) Inicializační inst. DotNet2Esri exportu
-            this.DotNet2Esri = new DotNet2EsriManager(destGdb, featureContainers, domainContainers, geomConver);
+            this.DotNet2Esri = new DotNet2EsriManager(destGdb, featureContainers, domainContainers, geomConverter);
         }
 
         /// <summary>
@@ -436,15 +436,15 @@ namespace RALRARIX.Vfr2Esri
             {
                 ZaniklyPrvekFeature zaniklPrvek = (ZaniklyPrvekFeature)feature;
 
-                Type predpocitanyPrvekType = _vfrFeatureTypesContainer.GetFeatureTypeByCode(zaniklPrvek.TypPrvkuKod);
-                if (predpocitanyPrvekType == null)
+                Type prvekType = _vfrFeatureTypesContainer.GetFeatureTypeByCode(zaniklPrvek.TypPrvkuKod);
+                if (prvekType == null)
                 {
                     _logger.Info("K prvku {0} se nepodarilo nalezt odpovidajici dataset v cili.", zaniklPrvek.TypPrvkuKod);
                     continue;
                 }
 
-                IList<string> prvekOutDatasetNames = GdbFeatureHelper.GetOutDatasetNames(predpocitanyPrvekType);
-                IList<string> prvekRelatedDatasetNames = GdbFeatureHelper.GetRelatedDatasetNames(predpocitanyPrvekType);
+                IList<string> prvekOutDatasetNames = GdbFeatureHelper.GetOutDatasetNames(prvekType);
+                IList<string> prvekRelatedDatasetNames = GdbFeatureHelper.GetRelatedDatasetNames(prvekType);
                 IList<string> allPrvekDatasetNames = prvekOutDatasetNames.Concat(prvekRelatedDatasetNames).ToList();
 
                 foreach (string prvekDatasetName in allPrvekDatasetNames)
