@@ -167,42 +167,42 @@ namespace RALRARIX.Vfr2Esri.FtsFields
             string fts1 = "";    // první sférický
             string fts2 = "";    // druhý sférický - pokud existuje
             string fts3 = "";    // Druhá odlišná návěst (pomocný)
-            string fullAddress = "";                  // 2. Zjištění, která adresa se bude zobrazovat (doh. pomocných pro účely prokládání Adresy)
+            string addressNumber = "";                  // 2. Zjištění, která adresa se bude zobrazovat (doh. pomocných pro účely prokládání Adresy)
                                 
                                 
             if (!string.IsNullOrEmpty(csOrAM) && !string.IsNullOrEmpty(csOrPAM))
             {
-                fullAddress = csDomAM + "/" + csOrAM + csOrPAM;
+                addressNumber = csDomAM + "/" + csOrAM + csOrPAM;
             }
             else if (!string.IsNullOrEmpty(csOrAM))
             {
-                fullAddress = csDomAM + "/" + csOrAM;
+                addressNumber = csDomAM + "/" + csOrAM;
             }
             else
             {
-                fullAddress = csDomAM;
+                addressNumber = csDomAM;
             }
 
             if (typStavObj == "2")
             {
-                fullAddress = "č.ev. " + fullAddress;
+                addressNumber = "č.ev. " + addressNumber;
             }
 
             if (!string.IsNullOrEmpty(streetName))
             {
-                fts1 = streetName + " " + fullAddress;
+                fts1 = streetName + " " + addressNumber;
             }
             else if (castObceName != obceName)
             {
-                fts1 = castObceName + " " + fullAddress;
+                fts1 = castObceName + " " + addressNumber;
             }
             else
             {
                 if (typStavObj == "1")
                 {
-                    fullAddress = "č.p. " + fullAddress;
+                    addressNumber = "č.p. " + addressNumber;
                 }
-                fts1 = fullAddress;
+                fts1 = addressNumber;
             }
 
             if (!string.IsNullOrEmpty(streetName) && obceName != castObceName)

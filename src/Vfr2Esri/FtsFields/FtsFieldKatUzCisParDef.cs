@@ -33,10 +33,10 @@ namespace RALRARIX.Vfr2Esri.FtsFields
       {
           // Dopočet polí z odkazovaných tabulek
           string katUzName = string.Empty;
-          string katUzCisParKey = string.Format("{0}.{1}", "KatastralniUzemi", nameof(KatastralniUzemiFeature.Nazev));
-          if (fieldValues.ContainsKey(katUzCisParKey))
+          string katUzNameKey = string.Format("{0}.{1}", "KatastralniUzemi", nameof(KatastralniUzemiFeature.Nazev));
+          if (fieldValues.ContainsKey(katUzNameKey))
           {
-              katUzName = (Convert.IsDBNull(fieldValues[katUzCisParKey])) ? "" : fieldValues[katUzCisParKey];
+              katUzName = (Convert.IsDBNull(fieldValues[katUzNameKey])) ? "" : fieldValues[katUzNameKey];
           }
 
           string parCisName = string.Empty;
