@@ -204,16 +204,16 @@ namespace RALRARIX.DotNet2Esri
                     int idCol = ftsTable.FindField(pk);
 
 
-                    ICursor btsCursor = ftsTable.Search(null, true);
-                    comReleaser.ManageLifetime(btsCursor);
+                    ICursor ftsCursor = ftsTable.Search(null, true);
+                    comReleaser.ManageLifetime(ftsCursor);
 
-                    IRow btsRow = null;
-                    comReleaser.ManageLifetime(btsRow);
+                    IRow ftsRow = null;
+                    comReleaser.ManageLifetime(ftsRow);
 
                     List<long> ids = new List<long>();
-                    while ((btsRow = btsCursor.NextRow()) != null)
+                    while ((ftsRow = ftsCursor.NextRow()) != null)
                     {
-                        ids.Add(Int64.Parse(btsRow.get_Value(idCol).ToString()));
+                        ids.Add(Int64.Parse(ftsRow.get_Value(idCol).ToString()));
                         if (ids.Count >= 1000)
                         {
                             calcAction(fts, tableName, ids);
@@ -413,8 +413,8 @@ namespace RALRARIX.DotNet2Esri
                     if (spCheck.CheckMethod.ToUpper() == CheckMethodEnum.ADD.ToString().ToUpper())
                     {
                         //do kontroly pouze prvky, ktere nebyly puvodne urceny pro insert dane tridy atributy
-                        List<IGdbFeature> featuresInsertCandidatesX = featuresInsertCandidates.Except(featuresInsert).ToList();
-                        List<long> featsSuccessfulSpatialCheck = DoSpatialCheck(featuresInsertCandidatesX, spCheck);
+                        List<IGdbFeature> featuresNotInsertedByAttributes = featuresInsertCandidates.Except(featuresInsert).ToList();
+                        List<long> featsSuccessfulSpatialCheck = DoSpatialCheck(featuresNotInsertedByAttributes, spCheck);
                         if (featsSuccessfulSpatialCheck != null && featsSuccessfulSpatialCheck.Count > 0)
                         {
                             featuresIdsInsert.AddRange(featsSuccessfulSpatialCheck);

@@ -733,10 +733,10 @@ namespace RALRARIX.DotNet2Esri.Helpers
           {
             for (int i = 0; i < targetFeatureBuffer.Fields.FieldCount; i++)
             {
-              IField targetQEField = targetFeatureBuffer.Fields.get_Field(i);
-              if (targetQEField.Editable && sourceFields.ContainsKey(targetQEField.Name.ToUpper()))
+              IField targetField = targetFeatureBuffer.Fields.get_Field(i);
+              if (targetField.Editable && sourceFields.ContainsKey(targetField.Name.ToUpper()))
               {
-                int sourceIndex = sourceFields[targetQEField.Name.ToUpper()];
+                int sourceIndex = sourceFields[targetField.Name.ToUpper()];
 
                 if (sourceIndex > -1)
                 {
@@ -792,10 +792,10 @@ namespace RALRARIX.DotNet2Esri.Helpers
           {
             for (int i = 0; i < targetFeatureBuffer.Fields.FieldCount; i++)
             {
-              IField targetQEField = targetFeatureBuffer.Fields.get_Field(i);
-              if (targetQEField.Editable && sourceFields.ContainsKey(targetQEField.Name.ToUpper()))
+              IField targetField = targetFeatureBuffer.Fields.get_Field(i);
+              if (targetField.Editable && sourceFields.ContainsKey(targetField.Name.ToUpper()))
               {
-                int sourceIndex = sourceFields[targetQEField.Name.ToUpper()];
+                int sourceIndex = sourceFields[targetField.Name.ToUpper()];
 
                 if (sourceIndex > -1)
                 {
