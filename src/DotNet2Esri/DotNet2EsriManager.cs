@@ -354,7 +354,7 @@ namespace RALRARIX.DotNet2Esri
             }
             foreach (string dataset in insertMetadata.Keys)
             {
-                _logger.Info("Prvku pro INSERT v {0}: {1}", dataset.ToString(), insertMetadata[dataset].Count);
+                _logger.Info("Prvku pro INSERT v {0}: {1}", dataset, insertMetadata[dataset].Count);
             }
             
             return insertMetadata;
@@ -534,7 +534,7 @@ namespace RALRARIX.DotNet2Esri
 
             foreach (string dataset in updateMetadata.Keys)
             {
-                _logger.Info("Prvku pro UPDATE v {0}: {1}", dataset.ToString(), updateMetadata[dataset].Count);
+                _logger.Info("Prvku pro UPDATE v {0}: {1}", dataset, updateMetadata[dataset].Count);
             }
 
             return updateMetadata;
@@ -557,7 +557,7 @@ namespace RALRARIX.DotNet2Esri
 
             foreach (string dataset in updateMetadata.Keys)
             {
-                _logger.Info("Prvku pro UPDATE v {0}: {1}", dataset.ToString(), updateMetadata[dataset].Count);
+                _logger.Info("Prvku pro UPDATE v {0}: {1}", dataset, updateMetadata[dataset].Count);
             }
 
             return updateMetadata;

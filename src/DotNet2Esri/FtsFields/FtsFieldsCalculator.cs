@@ -304,13 +304,13 @@ namespace RALRARIX.DotNet2Esri.FtsFields
                             continue;
                         }
 
-                        object val = (prvek as IRow).get_Value(columnNames[columnName]);
+                        object val = prvek.get_Value(columnNames[columnName]);
 
                         // Klicem je zkraceny nazev sloupce
                         prvekCalcFields.Add(EsriWorkspaceHelper.GetDbShortName(columnName, 2), val.ToString());
                     }
 
-                    long ftsId = Convert.ToInt64(((object)prvek.get_Value(ftsIdIdx)).ToString());
+                    long ftsId = Convert.ToInt64(prvek.get_Value(ftsIdIdx).ToString());
 
                     if (!fieldValsForCalc.Keys.Contains(ftsId))
                     {
@@ -410,7 +410,7 @@ namespace RALRARIX.DotNet2Esri.FtsFields
                         whereClause = String.Format("{0} IN ({1})", idField, String.Join(",", ftsIdsGroup.Select(id => id.ToString()).ToArray()));
 
                         IQueryDef queryDef = CreateJoinQueryDef(joinGroupInvolved, "INNER", whereClause, datasetName, true);
-                        queryDef.SubFields = String.Format("{0}", _ftsIdFieldNameTablePrefix);
+                        queryDef.SubFields = _ftsIdFieldNameTablePrefix;
 
                         _logger.Trace("QUERY TABLES: {0}", queryDef.Tables);
                         _logger.Trace("QUERY WHERE: {0}", whereClause);
@@ -425,7 +425,7 @@ namespace RALRARIX.DotNet2Esri.FtsFields
                             IRow prvek = null;
                             while ((prvek = currentDatasetCursor.NextRow()) != null)
                             {
-                                long ftsId = Convert.ToInt64((prvek as IRow).get_Value(ftsIdIdx));
+                                long ftsId = Convert.ToInt64(prvek.get_Value(ftsIdIdx));
 
                                 if (!ftsIdsToFill.Contains(ftsId))
                                 {

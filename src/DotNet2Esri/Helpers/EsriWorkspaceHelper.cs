@@ -318,7 +318,7 @@ namespace RALRARIX.DotNet2Esri.Helpers
 
       if (workspaceDomains != null && fieldInfo.DomainName != null)
       {
-        IDomain domain = workspaceDomains.get_DomainByName(fieldInfo.DomainName.ToString());
+        IDomain domain = workspaceDomains.get_DomainByName(fieldInfo.DomainName);
 
         if (domain != null)
         {
@@ -450,7 +450,7 @@ namespace RALRARIX.DotNet2Esri.Helpers
       IList<FieldInfoAttribute> fieldsAttribs = esriDatasetDef.FieldsAttribs;
       IWorkspace2 workspace2 = workspace as IWorkspace2;
       IFeatureWorkspace featureWorkspace = workspace2 as IFeatureWorkspace;
-      string tabName = esriDatasetDef.DatasetName.ToString();
+      string tabName = esriDatasetDef.DatasetName;
 
       if (workspace2.get_NameExists(esriDatasetType.esriDTTable, tabName))
       {

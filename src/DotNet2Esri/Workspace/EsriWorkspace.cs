@@ -329,7 +329,7 @@ namespace RALRARIX.DotNet2Esri.Workspace
             EsriDatasetDef dsDef = null;
             if (!this._datasetsDefs.TryGetValue(datasetName, out dsDef))
             {
-                throw new Exception(string.Format("Nepodarilo se nalezt definici datasetu {0}.", datasetName.ToString()));
+                throw new Exception(string.Format("Nepodarilo se nalezt definici datasetu {0}.", datasetName));
             }
 
             return dsDef;
