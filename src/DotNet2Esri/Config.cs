@@ -77,9 +77,7 @@ namespace RALRARIX.DotNet2Esri
             }
 
             // nechám objekt ConfigFile naparsovat soubor formátu JSON do korektní náležité struktury hodnot.
-            ConfigFile result = JsonConvert.DeserializeObject<ConfigFile>(configFileContent);
-
-            return result;
+            return JsonConvert.DeserializeObject<ConfigFile>(configFileContent);
         }
         #endregion
     }

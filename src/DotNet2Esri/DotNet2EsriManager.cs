@@ -76,8 +76,7 @@ namespace RALRARIX.DotNet2Esri
             _currentFeatureType.GetRelatedDatasetNames();
             foreach (string dataset in mainOutputDatasets)
             {
-                List<long> insertIds = _currentFeaturesIds;
-                metadataInsert.Add(dataset, insertIds);
+                metadataInsert.Add(dataset, _currentFeaturesIds);
             }
 
             foreach (string dataset in metadataInsert.Keys)
@@ -590,7 +589,7 @@ namespace RALRARIX.DotNet2Esri
                 {
                     if (!outputDatasets.Any(d => EsriWorkspace.GetEsriDatasetDef(d).EsriGeometryType == esriGeometryType.esriGeometryPolygon))
                     {
-                        { throw new Exception(String.Format("Prvek {0} nema zadny vystupni dataset typu polygon.", _currentFeatureName)); }
+                        throw new Exception(String.Format("Prvek {0} nema zadny vystupni dataset typu polygon.", _currentFeatureName));
                     }
                     outputDatasetName = outputDatasets.First(d => EsriWorkspace.GetEsriDatasetDef(d).EsriGeometryType == esriGeometryType.esriGeometryPolygon);
                 }

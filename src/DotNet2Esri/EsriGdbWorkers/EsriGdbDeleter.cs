@@ -160,7 +160,6 @@ namespace RALRARIX.DotNet2Esri.EsriGdbWorkers
                 }
             }
 
-            IEnumRelationshipClass rrc = (dataset as IObjectClass).RelationshipClasses[esriRelRole.esriRelRoleOrigin];
             int countDeleted = 0;
             foreach (List<long> idsToDeleteGroup in idsToDeleteGroups)
             {
