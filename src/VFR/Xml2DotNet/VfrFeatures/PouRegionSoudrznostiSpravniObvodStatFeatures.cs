@@ -43,7 +43,7 @@ namespace RALRARIX.VFR.Xml2DotNet.VfrFeatures
 		[XmlIgnore]
 		public string Nespravny
 		{
-			get { return PoiNespravny == null ? (string)null : ((bool)PoiNespravny ? "1" : "0"); }
+			get { return PoiNespravny == null ? null : ((bool)PoiNespravny ? "1" : "0"); }
 		}
 
 		/// <summary>Zde se zadává kód správní obce.</summary>
@@ -65,7 +65,7 @@ namespace RALRARIX.VFR.Xml2DotNet.VfrFeatures
 		[XmlIgnore]
 		public int? Orp
 		{
-			get { return PuiOrp == null ? (int?)null : PuiOrp.OpiKod; }
+			get { return PuiOrp == null ? null : PuiOrp.OpiKod; }
 		}
 
 		/// <summary>Datum platnosti objektu.</summary>
@@ -198,7 +198,7 @@ namespace RALRARIX.VFR.Xml2DotNet.VfrFeatures
 		[XmlIgnore]
 		public string Nespravny
 		{
-			get { return RsiNespravny == null ? (string)null : ((bool)RsiNespravny ? "1" : "0"); }
+			get { return RsiNespravny == null ? null : ((bool)RsiNespravny ? "1" : "0"); }
 		}
 
 		/// <summary>Stát</summary>
@@ -213,7 +213,7 @@ namespace RALRARIX.VFR.Xml2DotNet.VfrFeatures
 		[XmlIgnore]
 		public int? Stat
 		{
-			get { return RsiStat == null ? (int?)null : RsiStat.StiKod; }
+			get { return RsiStat == null ? null : RsiStat.StiKod; }
 		}
 
 		/// <summary>Datum platnosti objektu.</summary>
@@ -355,7 +355,7 @@ namespace RALRARIX.VFR.Xml2DotNet.VfrFeatures
 		[XmlIgnore]
 		public string Nespravny
 		{
-			get { return SpiNespravny == null ? (string)null : ((bool)SpiNespravny ? "1" : "0"); }
+			get { return SpiNespravny == null ? null : ((bool)SpiNespravny ? "1" : "0"); }
 		}
 
 		/// <summary>Kód správní MOMC.</summary>
@@ -378,7 +378,7 @@ namespace RALRARIX.VFR.Xml2DotNet.VfrFeatures
 		[XmlIgnore]
 		public int? Obec
 		{
-			get { return SpiObec == null ? (int?)null : SpiObec.ObiKod; }
+			get { return SpiObec == null ? null : SpiObec.ObiKod; }
 		}
 
 		/// <summary>Datum platnosti objektu.</summary>
@@ -538,7 +538,7 @@ namespace RALRARIX.VFR.Xml2DotNet.VfrFeatures
 		[XmlIgnore]
 		public string Nespravny
 		{
-			get { return StiNespravny == null ? (string)null : ((bool)StiNespravny ? "1" : "0"); }
+			get { return StiNespravny == null ? null : ((bool)StiNespravny ? "1" : "0"); }
 		}
 
 		/// <summary>Datum platnosti objektu.</summary>
