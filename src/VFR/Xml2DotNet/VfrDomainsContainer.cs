@@ -49,13 +49,13 @@ namespace RALRARIX.VFR.Xml2DotNet
         {
             CodedValueDomains = new List<GdbCodedValDomain>();
 
-            var csDRUH_CISLOVANI_PARCEL = new GdbCodedValDomain("CS_DRUH_CISLOVANI_PARCEL".ToString());
+            var csDRUH_CISLOVANI_PARCEL = new GdbCodedValDomain("CS_DRUH_CISLOVANI_PARCEL");
 			csDRUH_CISLOVANI_PARCEL.Description = "Druh číslování parcel";
             csDRUH_CISLOVANI_PARCEL.CodesDescriptions = new Dictionary<int, string>() {
                                                                 {1, "Stavební"} , {2, "Pozemková"}};
             CodedValueDomains.Add(csDRUH_CISLOVANI_PARCEL);
             
-            var ceDRUH_KONSTRUKCE = new GdbCodedValDomain("CE_DRUH_KONSTRUKCE".ToString());
+            var ceDRUH_KONSTRUKCE = new GdbCodedValDomain("CE_DRUH_KONSTRUKCE");
 			ceDRUH_KONSTRUKCE.Description = "Druhy konstrukcí stavebního objektu";
             ceDRUH_KONSTRUKCE.CodesDescriptions = new Dictionary<int, string>() {
                                                                 {1, "Cihly, tvárnice, cihlové bloky"} , {2, "Kámen"}
@@ -66,7 +66,7 @@ namespace RALRARIX.VFR.Xml2DotNet
 								, {11, "Monolit"}};
             CodedValueDomains.Add(ceDRUH_KONSTRUKCE);
             
-            var cePRIPOJENI_KANAL = new GdbCodedValDomain("CE_PRIPOJENI_KANAL".ToString());
+            var cePRIPOJENI_KANAL = new GdbCodedValDomain("CE_PRIPOJENI_KANAL");
 			cePRIPOJENI_KANAL.Description = "Připojení stavebního objektu ke kanalizaci";
             cePRIPOJENI_KANAL.CodesDescriptions = new Dictionary<int, string>() {
                                                                 {1, "Přípoj na kanalizační síť"} , {2, "Vlastní čistička odpadních vod"}
@@ -74,7 +74,7 @@ namespace RALRARIX.VFR.Xml2DotNet
 								, {8, "Nedefinováno"} , {9, "Nezjištěno"}};
             CodedValueDomains.Add(cePRIPOJENI_KANAL);
             
-            var cePRIPOJENI_PLYNU = new GdbCodedValDomain("CE_PRIPOJENI_PLYNU".ToString());
+            var cePRIPOJENI_PLYNU = new GdbCodedValDomain("CE_PRIPOJENI_PLYNU");
 			cePRIPOJENI_PLYNU.Description = "Připojení stavebního objektu k rozvodu plynu";
             cePRIPOJENI_PLYNU.CodesDescriptions = new Dictionary<int, string>() {
                                                                 {1, "Plyn z veřejné sítě"} , {2, "Plyn z domovního zásobníku"}
@@ -82,21 +82,21 @@ namespace RALRARIX.VFR.Xml2DotNet
 								, {9, "Nezjištěno"} , {51, "Plyn v domě"}};
             CodedValueDomains.Add(cePRIPOJENI_PLYNU);
             
-            var cePRIPOJENI_VODY = new GdbCodedValDomain("CE_PRIPOJENI_VODY".ToString());
+            var cePRIPOJENI_VODY = new GdbCodedValDomain("CE_PRIPOJENI_VODY");
 			cePRIPOJENI_VODY.Description = "Připojení stavebního objektu k vodovodu";
             cePRIPOJENI_VODY.CodesDescriptions = new Dictionary<int, string>() {
                                                                 {1, "S vodovodem"} , {2, "Bez vodovodu"}
 								, {9, "Nezjištěno"}};
             CodedValueDomains.Add(cePRIPOJENI_VODY);
             
-            var ceVYBAVENI_VYTAHEM = new GdbCodedValDomain("CE_VYBAVENI_VYTAHEM".ToString());
+            var ceVYBAVENI_VYTAHEM = new GdbCodedValDomain("CE_VYBAVENI_VYTAHEM");
 			ceVYBAVENI_VYTAHEM.Description = "Vybavení stavebního objektu výtahem";
             ceVYBAVENI_VYTAHEM.CodesDescriptions = new Dictionary<int, string>() {
                                                                 {1, "S výtahem"} , {2, "Bez výtahu"}
 								, {9, "Nezjištěno"}};
             CodedValueDomains.Add(ceVYBAVENI_VYTAHEM);
             
-            var ceZPUSOB_VYTAPENI = new GdbCodedValDomain("CE_ZPUSOB_VYTAPENI".ToString());
+            var ceZPUSOB_VYTAPENI = new GdbCodedValDomain("CE_ZPUSOB_VYTAPENI");
 			ceZPUSOB_VYTAPENI.Description = "Způsoby vytápění stavebního objektu";
             ceZPUSOB_VYTAPENI.CodesDescriptions = new Dictionary<int, string>() {
                                                                 {1, "Centrální domovní (kotel ve stavbě)"} , {2, "Centrální dálkové (kotel mimo stavbu)"}
@@ -104,7 +104,7 @@ namespace RALRARIX.VFR.Xml2DotNet
 								, {9, "Nezjištěno"}};
             CodedValueDomains.Add(ceZPUSOB_VYTAPENI);
             
-            var cemZPUSOB_VYUZITI_OBJEKTU = new GdbCodedValDomain("CEM_ZPUSOB_VYUZITI_OBJEKTU".ToString());
+            var cemZPUSOB_VYUZITI_OBJEKTU = new GdbCodedValDomain("CEM_ZPUSOB_VYUZITI_OBJEKTU");
 			cemZPUSOB_VYUZITI_OBJEKTU.Description = "Způsoby využití stavebního objektu";
             cemZPUSOB_VYUZITI_OBJEKTU.CodesDescriptions = new Dictionary<int, string>() {
                                                                 {1, "průmyslový objekt"} , {2, "zemědělská usedlost"}
@@ -124,14 +124,14 @@ namespace RALRARIX.VFR.Xml2DotNet
 								, {29, "stavba odkaliště"} , {30, "rozestavěné jednotky"}};
             CodedValueDomains.Add(cemZPUSOB_VYUZITI_OBJEKTU);
             
-            var csTYP_STAVEBNIHO_OBJEKTU = new GdbCodedValDomain("CS_TYP_STAVEBNIHO_OBJEKTU".ToString());
+            var csTYP_STAVEBNIHO_OBJEKTU = new GdbCodedValDomain("CS_TYP_STAVEBNIHO_OBJEKTU");
 			csTYP_STAVEBNIHO_OBJEKTU.Description = "Typ stavebního objektu";
             csTYP_STAVEBNIHO_OBJEKTU.CodesDescriptions = new Dictionary<int, string>() {
                                                                 {1, "Budova s číslem popisným"} , {2, "Budova s číslem evidenčním"}
 								, {3, "Budova bez č.p. i č.ev."}};
             CodedValueDomains.Add(csTYP_STAVEBNIHO_OBJEKTU);
             
-            var ceCHARAKTER_ZSJ = new GdbCodedValDomain("CE_CHARAKTER_ZSJ".ToString());
+            var ceCHARAKTER_ZSJ = new GdbCodedValDomain("CE_CHARAKTER_ZSJ");
 			ceCHARAKTER_ZSJ.Description = "Charaktery základních sídelních jednotek";
             ceCHARAKTER_ZSJ.CodesDescriptions = new Dictionary<int, string>() {
                                                                 {1, "Obytná plocha v kompaktní zástavbě"} , {2, "Odloučená obytná plocha včetně přilehlých zemědělských ploch"}
@@ -143,7 +143,7 @@ namespace RALRARIX.VFR.Xml2DotNet
 								, {13, "Městská a příměstská smíšená plocha"} , {14, "Obytně rekreační plocha"}};
             CodedValueDomains.Add(ceCHARAKTER_ZSJ);
             
-            var csSTATUS_OBCE = new GdbCodedValDomain("CS_STATUS_OBCE".ToString());
+            var csSTATUS_OBCE = new GdbCodedValDomain("CS_STATUS_OBCE");
 			csSTATUS_OBCE.Description = "Statusy obcí";
             csSTATUS_OBCE.CodesDescriptions = new Dictionary<int, string>() {
                                                                 {1, "Vojenský újezd"} , {2, "Obec"}
@@ -151,19 +151,19 @@ namespace RALRARIX.VFR.Xml2DotNet
 								, {5, "Hlavní město"} , {6, "Městys"}};
             CodedValueDomains.Add(csSTATUS_OBCE);
             
-            var csCLENENI_SM_ROZSAH = new GdbCodedValDomain("CS_CLENENI_SM_ROZSAH".ToString());
+            var csCLENENI_SM_ROZSAH = new GdbCodedValDomain("CS_CLENENI_SM_ROZSAH");
 			csCLENENI_SM_ROZSAH.Description = "Rozsahy členění statutárního města na MOMC";
             csCLENENI_SM_ROZSAH.CodesDescriptions = new Dictionary<int, string>() {
                                                                 {1, "Částečné"} , {2, "Úplné"}};
             CodedValueDomains.Add(csCLENENI_SM_ROZSAH);
             
-            var csCLENENI_SM_TYP = new GdbCodedValDomain("CS_CLENENI_SM_TYP".ToString());
+            var csCLENENI_SM_TYP = new GdbCodedValDomain("CS_CLENENI_SM_TYP");
 			csCLENENI_SM_TYP.Description = "Typy členění statutárního města na MOMC";
             csCLENENI_SM_TYP.CodesDescriptions = new Dictionary<int, string>() {
                                                                 {1, "Městská část"} , {2, "Městský obvod"}};
             CodedValueDomains.Add(csCLENENI_SM_TYP);
             
-			var scDRUH_POZEMKU = new GdbCodedValDomain("SC_D_POZEMKU".ToString());
+			var scDRUH_POZEMKU = new GdbCodedValDomain("SC_D_POZEMKU");
 			scDRUH_POZEMKU.Description = "Druh pozemku";
 			scDRUH_POZEMKU.CodesDescriptions = new Dictionary<int, string>() {
 																{2, "orná půda"} , {3, "chmelnice"}
@@ -174,7 +174,7 @@ namespace RALRARIX.VFR.Xml2DotNet
 								, {14, "ostatní plocha"}};
 			CodedValueDomains.Add(scDRUH_POZEMKU);
             
-			var scZP_VYUZITI_POZ = new GdbCodedValDomain("SC_ZP_VYUZITI_POZ".ToString());
+			var scZP_VYUZITI_POZ = new GdbCodedValDomain("SC_ZP_VYUZITI_POZ");
 			scZP_VYUZITI_POZ.Description = "Způsob využití pozemku";
 			scZP_VYUZITI_POZ.CodesDescriptions = new Dictionary<int, string>() {
 																{1, "skleník, pařeniště"} , {2, "školka"}
@@ -194,7 +194,7 @@ namespace RALRARIX.VFR.Xml2DotNet
 								, {29, "fotovoltaická elektrárna"} , {30, "mez, stráň"}};
 			CodedValueDomains.Add(scZP_VYUZITI_POZ);
             
-            var csTYP_OCHRANY = new GdbCodedValDomain("CS_TypOchrany".ToString());
+            var csTYP_OCHRANY = new GdbCodedValDomain("CS_TypOchrany");
             csTYP_OCHRANY.Description = "Typ ochrany kód";
             csTYP_OCHRANY.CodesDescriptions = new Dictionary<int, string>() {
                                                                         {0, "neurčen"} ,{1, "ochrana přírody a krajiny"}
@@ -204,7 +204,7 @@ namespace RALRARIX.VFR.Xml2DotNet
                                                                     ,{8, "ochrana vodního zdroje"} };
             CodedValueDomains.Add(csTYP_OCHRANY);
 
-            var csZPUSOB_OCHRANY = new GdbCodedValDomain("CS_ZpusobOchrany".ToString());
+            var csZPUSOB_OCHRANY = new GdbCodedValDomain("CS_ZpusobOchrany");
             csZPUSOB_OCHRANY.Description = "Kód způsobu ochrany";
             csZPUSOB_OCHRANY.CodesDescriptions = new Dictionary<int, string>() {
                                                                   {1, "menší chráněné území"} ,{2, "rozsáhlé chráněné území"}
@@ -229,7 +229,7 @@ namespace RALRARIX.VFR.Xml2DotNet
                                                                 ,{39, "chráněná krajinná oblast"} };
             CodedValueDomains.Add(csZPUSOB_OCHRANY);
 
-			var sprgeomzdroj = new GdbCodedValDomain("ZDROJ_GEOMETRIE".ToString());
+			var sprgeomzdroj = new GdbCodedValDomain("ZDROJ_GEOMETRIE");
 			sprgeomzdroj.Description = "Zdroj geometrie";
 			sprgeomzdroj.CodesDescriptions = new Dictionary<int, string>() {
                                                                 {1, "DKM"} , {2, "UKM"}};
