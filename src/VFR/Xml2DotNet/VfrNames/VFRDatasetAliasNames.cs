@@ -11,8 +11,8 @@ namespace RALRARIX.VFR.Xml2DotNet.VfrNames
         public const string ULICE = "Ulice";
         public const string BONITOVANEDILY = "Bonitované díly";
         public const string DETAILNITEA = "Detailní TEA";
-        public const string ZPUSBOBOCHRANY = "Způsoby ochrany stavebního objektu";
-        public const string ZPUSBOBOCHRANYPOZEMKU = "Způsoby ochrany pozemku";
+        public const string ZPUSOBYOCHRANY = "Způsoby ochrany stavebního objektu";
+        public const string ZPUSOBYOCHRANYPOZEMKU = "Způsoby ochrany pozemku";
 
         public const string KATASTRALNIUZEMI = "Katastralní území";
         public const string CASTOBCE = "Část obce";

@@ -11,8 +11,8 @@ namespace RALRARIX.VFR.Xml2DotNet.VfrNames
         public const string ULICE = "Ulice";
         public const string BONITOVANEDILY = "BonitovaneDily";
         public const string DETAILNITEA = "DetailniTEA";
-        public const string ZPUSBOBOCHRANY = "ZpusobyOchrany";
-        public const string ZPUSBOBOCHRANYPOZEMKU = "ZpusobyOchranyPozemku";
+        public const string ZPUSOBYOCHRANY = "ZpusobyOchrany";
+        public const string ZPUSOBYOCHRANYPOZEMKU = "ZpusobyOchranyPozemku";
 
         public const string KATASTRALNIUZEMI = "KatastralniUzemi";
         public const string CASTOBCE = "CastObce";
