@@ -11,14 +11,14 @@ using RALRARIX.VFR.Xml2DotNet.VfrFeatures;
 namespace RALRARIX.VFR.Xml2DotNet
 {
     /// <summary>
-    /// Container DomĂ©n a datovĂ˝ch typĹŻ ISVFR
+    /// Container Domén a datových typů ISVFR
     /// </summary>
     public sealed class VfrDomainsContainer : IGdbDomainsContainer
     {
         private static VfrDomainsContainer instance = null;
         
         /// <summary>
-        /// DomĂ©ny nabĂ˝vajĂ­cĂ­ diskrĂ©tnĂ­ch hodnot. 
+        /// Domény nabývající diskrétních hodnot. 
         /// </summary>
         public List<GdbCodedValDomain> CodedValueDomains { get; set; }
         
