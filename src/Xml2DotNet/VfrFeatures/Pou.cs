@@ -13,7 +13,7 @@ namespace RALRARIX.Xml2DotNet.VfrFeatures
         [PrimaryKeyAttribute()]
         [XmlElementAttribute("Kod", Namespace = "urn:cz:isvs:ruian:schemas:PouIntTypy:v1")]
         [FieldInfoAttribute(new string[] {
-                "Pou"}, arcgisFieldType: "LongInt", name: "Kod", Alias = "Kód POU")]
+                "Pou"}, fieldType: "LongInt", name: "Kod", Alias = "Kód POU")]
         public long Kod {
             get;
             set;
@@ -21,7 +21,7 @@ namespace RALRARIX.Xml2DotNet.VfrFeatures
         
         [XmlElementAttribute("Nazev", Namespace = "urn:cz:isvs:ruian:schemas:PouIntTypy:v1")]
         [FieldInfoAttribute(new string[] {
-                "Pou"}, arcgisFieldType: "String", name: "Nazev", Alias = "Název POU", Length = 48)]
+                "Pou"}, fieldType: "String", name: "Nazev", Alias = "Název POU", Length = 48)]
         public string Nazev {
             get;
             set;
@@ -45,7 +45,7 @@ namespace RALRARIX.Xml2DotNet.VfrFeatures
                 
         [XmlElementAttribute("SpravniObecKod", Namespace = "urn:cz:isvs:ruian:schemas:PouIntTypy:v1")]
         [FieldInfoAttribute(new string[] {
-                "Pou"}, arcgisFieldType: "LongInt", name: "SpravniObecKod", Alias = "Kód správní obce")]
+                "Pou"}, fieldType: "LongInt", name: "SpravniObecKod", Alias = "Kód správní obce")]
         public System.Nullable<long> SpravniObecKod {
             get;
             set;
@@ -71,7 +71,7 @@ namespace RALRARIX.Xml2DotNet.VfrFeatures
 
         [XmlElementAttribute("PlatiOd", Namespace = "urn:cz:isvs:ruian:schemas:PouIntTypy:v1")]
         [FieldInfoAttribute(new string[] {
-                "Pou"}, arcgisFieldType: "Date", name: "PlatiOd", Alias = "Začátek platnosti")]
+                "Pou"}, fieldType: "Date", name: "PlatiOd", Alias = "Začátek platnosti")]
         public System.Nullable<System.DateTime> PlatiOd {
             get;
             set;
@@ -79,7 +79,7 @@ namespace RALRARIX.Xml2DotNet.VfrFeatures
         
         [XmlElementAttribute("PlatiDo", Namespace = "urn:cz:isvs:ruian:schemas:PouIntTypy:v1")]
         [FieldInfoAttribute(new string[] {
-                "Pou"}, arcgisFieldType: "Date", name: "PlatiDo", Alias ="Konec platnosti")]
+                "Pou"}, fieldType: "Date", name: "PlatiDo", Alias ="Konec platnosti")]
         public System.Nullable<System.DateTime> PlatiDo {
             get;
             set;
@@ -103,7 +103,7 @@ namespace RALRARIX.Xml2DotNet.VfrFeatures
         
         [XmlElementAttribute("DatumVzniku", Namespace = "urn:cz:isvs:ruian:schemas:PouIntTypy:v1")]
         [FieldInfoAttribute(new string[] {
-                "Pou"}, arcgisFieldType: "Date", name: "DatumVzniku", Alias = "Datum vzniku prvku")]
+                "Pou"}, fieldType: "Date", name: "DatumVzniku", Alias = "Datum vzniku prvku")]
         public System.Nullable<System.DateTime> DatumVzniku {
             get;
             set;

@@ -12,7 +12,7 @@ namespace RALRARIX.Xml2DotNet.VfrFeatures
         [RALRARIX.GdbFeature.Attributes.PrimaryKeyAttribute()]
         [XmlElementAttribute("Kod", Namespace = "urn:cz:isvs:ruian:schemas:RegSouIntiTypy:v1")]
         [RALRARIX.GdbFeature.Attributes.FieldInfoAttribute(new string[] {
-                "RegionSoudrznosti"}, arcgisFieldType: "LongInt", name: "Kod", Alias = "Kód regionu soudržnosti")]
+                "RegionSoudrznosti"}, fieldType: "LongInt", name: "Kod", Alias = "Kód regionu soudržnosti")]
         public long Kod {
             get;
             set;
@@ -20,7 +20,7 @@ namespace RALRARIX.Xml2DotNet.VfrFeatures
 
         [XmlElementAttribute("Nazev", Namespace = "urn:cz:isvs:ruian:schemas:RegSouIntiTypy:v1")]
         [RALRARIX.GdbFeature.Attributes.FieldInfoAttribute(new string[] {
-                "RegionSoudrznosti"}, arcgisFieldType: "String", name: "Nazev", Alias = "Název regionu soudržnosti", Length = 48)]
+                "RegionSoudrznosti"}, fieldType: "String", name: "Nazev", Alias = "Název regionu soudržnosti", Length = 48)]
         public string Nazev {
             get;
             set;
@@ -63,7 +63,7 @@ namespace RALRARIX.Xml2DotNet.VfrFeatures
 
         [XmlElementAttribute("PlatiOd", Namespace = "urn:cz:isvs:ruian:schemas:RegSouIntiTypy:v1")]
         [RALRARIX.GdbFeature.Attributes.FieldInfoAttribute(new string[] {
-                "RegionSoudrznosti"}, arcgisFieldType: "Date", name: "PlatiOd", Alias = "Začátek platnosti")]
+                "RegionSoudrznosti"}, fieldType: "Date", name: "PlatiOd", Alias = "Začátek platnosti")]
         public System.Nullable<System.DateTime> PlatiOd {
             get;
             set;
@@ -71,7 +71,7 @@ namespace RALRARIX.Xml2DotNet.VfrFeatures
         
         [XmlElementAttribute("PlatiDo", Namespace = "urn:cz:isvs:ruian:schemas:RegSouIntiTypy:v1")]
         [RALRARIX.GdbFeature.Attributes.FieldInfoAttribute(new string[] {
-                "RegionSoudrznosti"}, arcgisFieldType: "Date", name: "PlatiDo", Alias = "Konec platnosti")]
+                "RegionSoudrznosti"}, fieldType: "Date", name: "PlatiDo", Alias = "Konec platnosti")]
         public System.Nullable<System.DateTime> PlatiDo {
             get;
             set;
@@ -95,7 +95,7 @@ namespace RALRARIX.Xml2DotNet.VfrFeatures
 
         [XmlElement(ElementName = "NutsLau", Namespace = "urn:cz:isvs:ruian:schemas:RegSouIntiTypy:v1")]
         [RALRARIX.GdbFeature.Attributes.FieldInfoAttribute(new string[] {
-                "RegionSoudrznosti"}, arcgisFieldType: "String", name: "NutsLau", Alias = "Kód územního celku v NUTS/LAU", Length = 6)]
+                "RegionSoudrznosti"}, fieldType: "String", name: "NutsLau", Alias = "Kód územního celku v NUTS/LAU", Length = 6)]
         public string NutsLau {
             get;
             set;
@@ -103,7 +103,7 @@ namespace RALRARIX.Xml2DotNet.VfrFeatures
 
         [XmlElementAttribute("DatumVzniku", Namespace = "urn:cz:isvs:ruian:schemas:RegSouIntiTypy:v1")]
         [RALRARIX.GdbFeature.Attributes.FieldInfoAttribute(new string[] {
-                "RegionSoudrznosti"}, arcgisFieldType: "Date", name: "DatumVzniku", Alias = "Datum vzniku prvku")]
+                "RegionSoudrznosti"}, fieldType: "Date", name: "DatumVzniku", Alias = "Datum vzniku prvku")]
         public System.Nullable<System.DateTime> DatumVzniku {
             get;
             set;

@@ -15,7 +15,7 @@ namespace RALRARIX.Xml2DotNet.VfrFeatures
         [XmlElementAttribute("Kod", Namespace = "urn:cz:isvs:ruian:schemas:SpravObvIntTypy:v1")]
         [FieldInfoAttribute(new string[] {
                 "SpravniObvodDefinicniBod",
-                "SpravniObvod"}, arcgisFieldType: "ShortInt", name: "Kod", Alias = "Kód správního obvodu")]
+                "SpravniObvod"}, fieldType: "ShortInt", name: "Kod", Alias = "Kód správního obvodu")]
         public int Kod {
             get;
             set;
@@ -24,7 +24,7 @@ namespace RALRARIX.Xml2DotNet.VfrFeatures
         [XmlElement(ElementName = "Nazev", Namespace = "urn:cz:isvs:ruian:schemas:SpravObvIntTypy:v1")]
         [FieldInfoAttribute(new string[] {
                 "SpravniObvodDefinicniBod",
-                "SpravniObvod"}, arcgisFieldType: "String", name: "Nazev", Alias = "Název správního obvodu", Length = 48)]
+                "SpravniObvod"}, fieldType: "String", name: "Nazev", Alias = "Název správního obvodu", Length = 48)]
         public string Nazev {
             get;
             set;
@@ -50,7 +50,7 @@ namespace RALRARIX.Xml2DotNet.VfrFeatures
         [XmlElementAttribute("SpravniMomcKod", Namespace = "urn:cz:isvs:ruian:schemas:SpravObvIntTypy:v1")]
         [FieldInfoAttribute(new string[] {
                 "SpravniObvodDefinicniBod",
-                "SpravniObvod"}, arcgisFieldType: "LongInt", name: "SpravniMomcKod", Alias = "Kód správní MOMC")]
+                "SpravniObvod"}, fieldType: "LongInt", name: "SpravniMomcKod", Alias = "Kód správní MOMC")]
         [ForeignKeyAttribute(typeof(MomcFeature))]
         public System.Nullable<int> SpravniMomcKod {
             get;
@@ -79,7 +79,7 @@ namespace RALRARIX.Xml2DotNet.VfrFeatures
         [XmlElementAttribute("PlatiOd", Namespace = "urn:cz:isvs:ruian:schemas:SpravObvIntTypy:v1")]
         [FieldInfoAttribute(new string[] {
                 "SpravniObvodDefinicniBod",
-                "SpravniObvod"}, arcgisFieldType: "Date", name: "PlatiOd", Alias = "Začátek platnosti")]
+                "SpravniObvod"}, fieldType: "Date", name: "PlatiOd", Alias = "Začátek platnosti")]
         public System.Nullable<System.DateTime> PlatiOd {
             get;
             set;
@@ -88,7 +88,7 @@ namespace RALRARIX.Xml2DotNet.VfrFeatures
         [XmlElementAttribute("PlatiDo", Namespace = "urn:cz:isvs:ruian:schemas:SpravObvIntTypy:v1")]
         [FieldInfoAttribute(new string[] {
                 "SpravniObvodDefinicniBod",
-                "SpravniObvod"}, arcgisFieldType: "Date", name: "PlatiDo", Alias = "Konec platnosti")]
+                "SpravniObvod"}, fieldType: "Date", name: "PlatiDo", Alias = "Konec platnosti")]
         public System.Nullable<System.DateTime> PlatiDo {
             get;
             set;
@@ -115,7 +115,7 @@ namespace RALRARIX.Xml2DotNet.VfrFeatures
         [XmlElementAttribute("DatumVzniku", Namespace = "urn:cz:isvs:ruian:schemas:SpravObvIntTypy:v1")]
         [FieldInfoAttribute(new string[] {
                 "SpravniObvodDefinicniBod",
-                "SpravniObvod"}, arcgisFieldType: "Date", name: "DatumVzniku", Alias = "Datum vzniku prvku")]
+                "SpravniObvod"}, fieldType: "Date", name: "DatumVzniku", Alias = "Datum vzniku prvku")]
         public System.Nullable<System.DateTime> DatumVzniku {
             get;
             set;

@@ -14,7 +14,7 @@ namespace RALRARIX.Xml2DotNet.VfrFeatures
         [PrimaryKeyAttribute()]
         [XmlElementAttribute("Kod", Namespace = "urn:cz:isvs:ruian:schemas:VOIntTypy:v1")]
         [FieldInfoAttribute(new string[] {
-                "VolebniOkrsek"}, arcgisFieldType: "LongInt", name: "Kod", Alias = "Kód volebního okrsku")]
+                "VolebniOkrsek"}, fieldType: "LongInt", name: "Kod", Alias = "Kód volebního okrsku")]
         public long Kod {
             get;
             set;
@@ -22,7 +22,7 @@ namespace RALRARIX.Xml2DotNet.VfrFeatures
         
         [XmlElement(ElementName = "Cislo", Namespace = "urn:cz:isvs:ruian:schemas:VOIntTypy:v1")]
         [FieldInfoAttribute(new string[] {
-                "VolebniOkrsek"}, arcgisFieldType: "LongInt", name: "Cislo", Alias = "Číslo volebního okrsku unikátní v rámci obce nebo MOMC")]
+                "VolebniOkrsek"}, fieldType: "LongInt", name: "Cislo", Alias = "Číslo volebního okrsku unikátní v rámci obce nebo MOMC")]
         public Nullable<int> Cislo {
             get;
             set;
@@ -46,7 +46,7 @@ namespace RALRARIX.Xml2DotNet.VfrFeatures
 
         [XmlElement(ElementName = "PlatiOd", Namespace = "urn:cz:isvs:ruian:schemas:VOIntTypy:v1")]
         [FieldInfoAttribute(new string[] {
-                "VolebniOkrsek"}, arcgisFieldType: "Date", name: "PlatiOd", Alias = "Začátek platnosti")]
+                "VolebniOkrsek"}, fieldType: "Date", name: "PlatiOd", Alias = "Začátek platnosti")]
         public System.Nullable<System.DateTime> PlatiOd {
             get;
             set;
@@ -54,7 +54,7 @@ namespace RALRARIX.Xml2DotNet.VfrFeatures
         
         [XmlElementAttribute("PlatiDo", Namespace = "urn:cz:isvs:ruian:schemas:VOIntTypy:v1")]
         [FieldInfoAttribute(new string[] {
-                "VolebniOkrsek"}, arcgisFieldType: "Date", name: "PlatiDo", Alias = "Konec platnosti")]
+                "VolebniOkrsek"}, fieldType: "Date", name: "PlatiDo", Alias = "Konec platnosti")]
         public System.Nullable<System.DateTime> PlatiDo {
             get;
             set;
