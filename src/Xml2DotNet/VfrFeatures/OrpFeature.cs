@@ -26,7 +26,7 @@ namespace RALRARIX.Xml2DotNet.VfrFeatures
         /// <summary>
         /// Název ORP
         /// </summary>
-        [FieldInfo(new[] { "Orp" }, FieldTypes.String, "Nazev", Alias = "Název ORP", Length = 048)]
+        [FieldInfo(new[] { "Orp" }, FieldTypes.String, "Nazev", Alias = "Název ORP", Length = 48)]
         [XmlElement(ElementName = "Nazev", Namespace = "urn:cz:isvs:ruian:schemas:OrpIntTypy:v1")]
         public string Nazev { get; set; }
 
@@ -39,7 +39,7 @@ namespace RALRARIX.Xml2DotNet.VfrFeatures
         /// <summary>
         /// Příznak nesprávnosti
         /// </summary>
-        [FieldInfo(new[] { "Orp" }, FieldTypes.String, "Nespravny", Alias = "Příznak nesprávnosti", Length = 01)]
+        [FieldInfo(new[] { "Orp" }, FieldTypes.String, "Nespravny", Alias = "Příznak nesprávnosti", Length = 1)]
         [XmlIgnore]
         public string Nespravny
         {

@@ -44,7 +44,7 @@ namespace RALRARIX.Xml2DotNet.VfrFeatures
             FieldTypes.String,
             "Nespravny",
             Alias = "Příznak nesprávnosti",
-            Length = 01)]
+            Length = 1)]
         public string Nespravny
         {
             get
