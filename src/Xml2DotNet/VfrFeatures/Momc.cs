@@ -42,7 +42,7 @@ namespace RALRARIX.Xml2DotNet.VfrFeatures
 		{
 			get
 			{
-				return MciMop != null ? MciMop.MpiKod : (int?) null;
+				return MciMop != null ? MciMop.MpiKod : null;
 			}
 		}
 
@@ -55,7 +55,7 @@ namespace RALRARIX.Xml2DotNet.VfrFeatures
 		{
 			get
 			{
-				return MciObec != null ? MciObec.ObiKod : (int?) null;
+				return MciObec != null ? MciObec.ObiKod : null;
 			}
 		}
 
@@ -68,7 +68,7 @@ namespace RALRARIX.Xml2DotNet.VfrFeatures
 		{
 			get
 			{
-				return MciSpravniObvod != null ? MciSpravniObvod.SpiKod : (int?) null;
+				return MciSpravniObvod != null ? MciSpravniObvod.SpiKod : null;
 			}
 		}
 

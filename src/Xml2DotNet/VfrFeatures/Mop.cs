@@ -43,7 +43,7 @@ namespace RALRARIX.Xml2DotNet.VfrFeatures
 		{
 			get
 			{
-				return MpiObec != null ? MpiObec.ObiKod : (int?) null;
+				return MpiObec != null ? MpiObec.ObiKod : null;
 			}
 		}
 

@@ -46,7 +46,7 @@ namespace RALRARIX.Xml2DotNet.VfrFeatures
 		{
 			get
 			{
-				return ObiOkres != null ? ObiOkres.OkiKod : (int?) null;
+				return ObiOkres != null ? ObiOkres.OkiKod : null;
 			}
 		}
 
@@ -59,7 +59,7 @@ namespace RALRARIX.Xml2DotNet.VfrFeatures
 		{
 			get
 			{
-				return ObiPou != null ? ObiPou.PouKod : (int?) null;
+				return ObiPou != null ? ObiPou.PouKod : null;
 			}
 		}
 
