@@ -1,8 +1,5 @@
 using RALRARIX.GdbFeature;
 using System;
-using GmlType = RALRARIX.Xml2DotNet.Gml;
-using GFeature = RALRARIX.GdbFeature;
-using GFAttribute = RALRARIX.GdbFeature.Attributes;
 using RALRARIX.Xml2DotNet.Gml;
 using RALRARIX.GdbFeature.Attributes;
 using System.Xml.Serialization;
@@ -10,7 +7,7 @@ using System.Xml.Serialization;
 namespace RALRARIX.Xml2DotNet.VfrFeatures
 {
     [FeatureName("KatastralniUzemi", "KU")]
-    [OutDataset("KatastralniUzemi", typeof(GmlType.MultiSurfaceType), DatasetAliasName = "Katastralní území")]
+    [OutDataset("KatastralniUzemi", typeof(MultiSurfaceType), DatasetAliasName = "Katastralní území")]
     [XmlRoot(ElementName = "KatastralniUzemi", Namespace = "urn:cz:isvs:ruian:schemas:VymennyFormatTypy:v1")]
     public class KatastralniUzemiFeature : BaseFeature
     {
@@ -99,7 +96,7 @@ namespace RALRARIX.Xml2DotNet.VfrFeatures
 
         [FieldInfo(new[] { "KatastralniUzemi" }, "Geometry", "OriginalniHranice")]
         [XmlIgnore]
-        public GmlType.MultiSurfaceType OriginalniHranice {
+        public MultiSurfaceType OriginalniHranice {
             get {
                 if (KuiGeometrie != null && KuiGeometrie.HraniceOrig != null)
                     return KuiGeometrie.HraniceOrig.MultiSurface;
@@ -123,6 +120,6 @@ namespace RALRARIX.Xml2DotNet.VfrFeatures
     public class KuiOriginalniHranice
     {
         [XmlElement(ElementName = "MultiSurface", Namespace = "http://www.opengis.net/gml/3.2")]
-        public GmlType.MultiSurfaceType MultiSurface { get; set; }
+        public MultiSurfaceType MultiSurface { get; set; }
     }
 }
