@@ -40,7 +40,7 @@ namespace RALRARIX.Xml2DotNet.VfrNames
         public const string FA_SO_DOKONCENI = "Datum dokončení stavebního objektu";
         public const string FA_SO_DRUHKONSTRUKCEKOD = "Druh svislé nosné konstrukce";
         public const string FA_SO_OBESTAVENYPROSTOR = "Obestavěný prostor v m3";
-        public const string FA_SO_POCETYBYTU = "Počet bytů u stavebního objektu s byty";
+        public const string FA_SO_POCETBYTU = "Počet bytů u stavebního objektu s byty";
         public const string FA_SO_POCETPODLAZI = "Počet nadzemních a podzemních podlaží";
         public const string FA_SO_PODLAHOVAPLOCHA = "Podlahová plocha v m2";
         public const string FA_SO_PRIPOJENIKANALIZACEKOD = "Připojení na kanalizační síť";

@@ -69,7 +69,7 @@ namespace RALRARIX.Xml2DotNet.VfrNames
             public const string FN_SO_MOMC = "Momc";
             public const string FN_SO_ISKNBUDOVAID = "IsknBudovaId";
             public const string FN_SO_DOKONCENI = "Dokonceni";
-            public const string FN_SO_DRUHKONTRSUKCEKOD = "DruhKonstrukceKod";
+            public const string FN_SO_DRUHKONSTRUKCEKOD = "DruhKonstrukceKod";
             public const string FN_SO_OBESTAVENYPROSTOR = "ObestavenyProstor";
             public const string FN_SO_POCETBYTU = "PocetBytu";
             public const string FN_SO_POCETPODLAZI = "PocetPodlazi";
